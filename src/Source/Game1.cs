@@ -33,6 +33,12 @@ namespace MagneticWars
             Components.Add(screenManager);
 
             Components.Add(new GamerServicesComponent(this));
+
+#if DEBUG
+            safeAreaOverlay = new SafeAreaOverlay(this);
+            Components.Add(safeAreaOverlay);
+            Components.Add(new FrameRateCounter(this));
+#endif
         }
 
         /// <summary>
