@@ -8,12 +8,12 @@ namespace MagneticWars {
         /// <summary>
         /// The name of the player who made the high score.
         /// </summary>
-        public string Name { get; private set; }
+        public string Name { get; set; }
 
         /// <summary>
         /// The score value of the high score.
         /// </summary>
-        public int Score { get; private set; }
+        public int Score { get; set; }
 
         public Highscore(string name, int score)
  : this()
@@ -39,7 +39,7 @@ Score = score;
             get {
                 return scores.ToArray();
             }
-            private set {
+            set {
                 scores = new List<Highscore>(value.Length);
                 scores.AddRange(value);
             }
@@ -47,7 +47,7 @@ Score = score;
         /// <summary>
         /// The number of scores the level has (to add easily more or less scores)
         /// </summary>
-        public int NumberOfScores { get; private set; }
+        public int NumberOfScores { get; set; }
 
         public LevelScores()
  {
@@ -95,10 +95,10 @@ public class Highscores {
         /// A two dimensional array with menu highscores, first array 
         /// levelnumber, second array number of players -1
         /// </summary>
-        public LevelScores[][] EasyScoreBoard { get; private set; }
-        public LevelScores[][] NormalScoreBoard { get; private set; }
-        public LevelScores[][] HardScoreBoard { get; private set; }
-        public LevelScores[][] ImpossibleScoreBoard { get; private set; }
+        public LevelScores[][] EasyScoreBoard { get; set; }
+        public LevelScores[][] NormalScoreBoard { get; set; }
+        public LevelScores[][] HardScoreBoard { get; set; }
+        public LevelScores[][] ImpossibleScoreBoard { get; set; }
 
         public Highscores() {
 

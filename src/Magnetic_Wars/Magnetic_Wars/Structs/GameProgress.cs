@@ -7,22 +7,22 @@ namespace MagneticWars
         /// <summary>
         /// Finished levels on easy
         /// </summary>
-        public bool[][] CompletedOnEasy { get; private set; }
+        public bool[][] CompletedOnEasy { get; set; }
 
         /// <summary>
         /// Finished levels on normal
         /// </summary>
-        public bool[][] CompletedOnNormal { get; private set; }
+        public bool[][] CompletedOnNormal { get; set; }
 
         /// <summary>
         /// Finished levels on hard
         /// </summary>
-        public bool[][] CompletedOnHard { get; private set; }
+        public bool[][] CompletedOnHard { get; set; }
 
         /// <summary>
         /// Finished levels on impossible
         /// </summary>
-        public bool[][] CompletedOnImpossible { get; private set; }
+        public bool[][] CompletedOnImpossible { get; set; }
 
 
         public GameProgress()
