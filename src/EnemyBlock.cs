@@ -102,7 +102,7 @@ namespace MagneticWars
 			alphachange.A = 255;
 			spriteBatch.Draw(Texture, Position, null, alphachange, Angle, TextureOrigin, Scale, SpriteEffects.None, 0);
 
-			spriteBatch.Draw(Texture,  myPosition, null, new Color(255,255,255, ColorAlpha), Angle, TextureOrigin, Scale, SpriteEffects.None, 0);
+			spriteBatch.Draw(Texture,  myPosition, null, new Color(255,255,255, (int)ColorAlpha), Angle, TextureOrigin, Scale, SpriteEffects.None, 0);
 		}
 
 		public static List<Enemy> EnemyBlockSpawnRectangle(EnemyBlock enemy, int numberOfEnemysX, int numberOfEnemiesY, Vector2 upperLeftEnemyPosition, int distance)

@@ -195,7 +195,7 @@ namespace MagneticWars
 
         public override void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
-            spriteBatch.Draw(Texture, Position, null, new Color(255, 0, 0, Color.A), Angle, TextureOrigin, 1.0f, SpriteEffects.None, 0);
+            spriteBatch.Draw(Texture, Position, null, new Color(255, 0, 0, (int)Color.A), Angle, TextureOrigin, 1.0f, SpriteEffects.None, 0);
             spriteBatch.Draw(Texture, Position, null, Color.White, Angle, TextureOrigin, 0.5f, SpriteEffects.None, 0);
         }
 

@@ -196,7 +196,7 @@ namespace MagneticWars
 			{
 				if (attackTime > lastShotTime + TimeSpan.FromSeconds(0.05))
 				{
-					targetVector = targetVector.Rotate((float)Math.PI / 10);
+					targetVector = ExtensionMethods.Rotate(targetVector, (float)Math.PI / 10);
 					Screen.AddProjectile(new SpiralBossProjectile(Position, 700 * targetVector, this, Charge));
 					Screen.AudioManager.PlayCue("spiral_boss_shot");
 					lastShotTime = attackTime;

@@ -174,7 +174,7 @@ namespace MagneticWars
             long ticks = now - lastTime;
             lastTime = now;
             TimeSpan deltaTime = TimeSpan.FromTicks((ticks * TimeSpan.TicksPerSecond) / Stopwatch.Frequency);
-            return new GameTime(loadStartTime.TotalRealTime + deltaTime, deltaTime, loadStartTime.TotalGameTime + deltaTime, deltaTime);
+            return new GameTime(loadStartTime.TotalGameTime + deltaTime, deltaTime);
         }
 
         #endregion

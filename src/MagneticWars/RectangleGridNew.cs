@@ -45,7 +45,7 @@ namespace MagneticWars
         private Color magColor;
         private bool magDeactivating;
 
-        public RectangleGridNew(GameplayScreen screen, Color color, Color textColor, Color bossColor, Color bossTextColor, bool big)
+        public RectangleGridNew(GameplayScreen screen, Color color, Color textColor, Color bossColor, Color bossTextColor, bool big = false)
         {
             this.screen = screen;
             this.color = color;

@@ -381,7 +381,7 @@ namespace MagneticWars
                 }
                 if (LogicalPlayers.Length == 2 && Players.Count == 1 && Players[0].Health >= 200)
                 {
-                    int index;
+                    PlayerIndex index;
                     for (int i = 0; i < LogicalPlayers.Length; i++)
                     {
                         if (!Players[0].LogicalPlayer.Equals(LogicalPlayers[i]) &&

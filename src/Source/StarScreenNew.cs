@@ -169,7 +169,7 @@ namespace MagneticWars
             SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
 
             // Start drawing sprites.
-            spriteBatch.Begin(SpriteBlendMode.Additive);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             spriteBatch.Draw(background,
                 new Rectangle(0, 0, 1280, 720),

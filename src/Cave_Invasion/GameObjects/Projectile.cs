@@ -7,7 +7,7 @@ namespace MagneticWars
 	{
 		public Enemy Enemy { get; private set; }
 
-		public EnemyProjectile(Vector2 position, Vector2 velocity, Enemy enemy, float charge)
+		public EnemyProjectile(Vector2 position, Vector2 velocity, Enemy enemy, float charge = 0)
 			: base(position, velocity, enemy.Screen, charge)
 		{
 			Enemy = enemy;

@@ -17,7 +17,7 @@ namespace MagneticWars
         private Vector2 shadowPosition;
         private byte shadowColorAlpha;
 
-        public EnemyKamikaze(Vector2 position, GameplayScreen screen, TimeSpan spawnTime, Color color, float charge) :
+        public EnemyKamikaze(Vector2 position, GameplayScreen screen, TimeSpan spawnTime, Color color, float charge = 0) :
             base(position, Vector2.Zero, screen, spawnTime)
         {
             Health = 1;

@@ -310,7 +310,7 @@ namespace MagneticWars
                     // The velocity forms a small cone towards the player
                     Vector2 direction = targetPlayer.Position - Position;
                     direction.Normalize(); // Make a necessary vector to point at the player
-                    direction = direction.Rotate(Random.NextFloat(-(float)System.Math.PI / 15, ((float)System.Math.PI) / 15));
+                    direction = ExtensionMethods.Rotate(direction, Random.NextFloat(-(float)System.Math.PI / 15, ((float)System.Math.PI) / 15));
 
                     // Add a new brick
                     EnemyLegoBrickPart brick = new EnemyLegoBrickPart(Position, direction * 600, Screen, System.TimeSpan.Zero,

@@ -14,7 +14,7 @@ namespace MagneticWars
         EnemyLegoCreation legoCreation;
         
         public EnemyLegoBrickPart(Vector2 position, Vector2 velocity, GameplayScreen screen, TimeSpan spawnTime,
-            Color color, bool useBrickTexture, float health, float angularVelocity, EnemyLegoCreation legoCreation, bool giveScore)
+            Color color, bool useBrickTexture, float health, float angularVelocity = 0f, EnemyLegoCreation legoCreation = null, bool giveScore = false)
             : base(position, velocity, screen, spawnTime)
         {
             Color = color;

@@ -25,7 +25,7 @@ namespace MagneticWars
         protected override void CreateStarScreen()
         {
             Screen.ScreenManager.AddScreen(new StarScreenNew(Color.Turquoise, 120, 12,
-                new Color((byte) 0, (byte) 0, (byte) 255, 35)), null);
+                new Color((byte) 0, (byte) 0, (byte) 255, (byte) 35)), null);
         }
 
         protected override void CreateRectangleGrid()

@@ -227,7 +227,7 @@ namespace MagneticWars
         /// <summary>
         /// Adds a new screen to the screen manager.
         /// </summary>
-        public void AddScreen(Screen screen, PlayerIndex? controllingPlayer)
+        public void AddScreen(Screen screen, PlayerIndex? controllingPlayer = null)
         {
             screen.ControllingPlayer = controllingPlayer;
             screen.ScreenManager = this;

@@ -25,7 +25,7 @@ namespace MagneticWars
 
         private const int colorSpread = 80;
 
-        public RingExplosion(Vector2 position, GameplayScreen screen, int numberOfRings, Color color, float airResistance, float minimumVelocity, float spreadVelocity, string cue)
+        public RingExplosion(Vector2 position, GameplayScreen screen, int numberOfRings, Color color, float airResistance, float minimumVelocity, float spreadVelocity, string cue = "explosion")
             : base(position, Vector2.Zero, screen)
         {
             this.numberOfRings = numberOfRings;

@@ -22,9 +22,9 @@ namespace MagneticWars
         /// <param name="screen">The gameplay screen of the game</param>
         /// <param name="spawnTime">The time the snake spawned</param>
         /// <param name="length">The number of snake links of the snake</param>
-        /// <param name="charge">Charge of the snake</param>
+        /// <param name="predefinedCharge">Charge of the snake</param>
         public EnemySnake(Vector2 position, Vector2 velocity, GameplayScreen screen, 
-                         TimeSpan spawnTime, int length, float charge)
+                         TimeSpan spawnTime, int length = 10, float predefinedCharge = 0)
             : base(position, velocity, screen, spawnTime)
         {
             original_length = length;
@@ -34,7 +34,7 @@ namespace MagneticWars
             for (int i = 0; i < length; i++)
             {
                 EnemySnakeLinks link = new EnemySnakeLinks(new Vector2(position.X, position.Y),
-                                                             Vector2.Zero, screen, this, charge,
+                                                             Vector2.Zero, screen, this, predefinedCharge,
                                                              (byte)(255 * Random.NextDouble()));
                 links.Add(link);
             }
