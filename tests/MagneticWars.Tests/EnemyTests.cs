@@ -1,0 +1,98 @@
+using System;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+namespace MagneticWars.Tests
+{
+    public class EnemyTests
+    {
+        static GameplayScreen Show(int levelNumber)
+        {
+            LogicalPlayer[] players = { new LogicalPlayer("P0", PlayerIndex.One) { Color = Player.GetColor(0) } };
+            GameplayScreen screen = TestGame.Show(new GameplayScreen(players, levelNumber, Difficulty.Normal));
+            TestGame.Step();
+            return screen;
+        }
+
+        // Plays the given number of frames of 1/60 s.
+        static void Play(GameplayScreen screen, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+                screen.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0)), false, false);
+        }
+
+        [Fact]
+        public void FlowerTurnsItsPetalsAndDiesWithTheLastOne()
+        {
+            GameplayScreen screen = Show(9); // Level10, whose boss is a flower
+            EnemyFlower flower = new EnemyFlower(new Vector2(900, 360), Vector2.Zero, screen, TimeSpan.Zero, 100)
+                                     { BossMode = true };
+            flower.AddToScreen();
+            EnemyFlowerPetals[] petals = screen.Enemies.OfType<EnemyFlowerPetals>().ToArray();
+            Assert.Equal(5, petals.Length);
+
+            Vector2 start = petals[0].Position;
+            Play(screen, 30);
+            Assert.Equal(30 * 0.02, petals[0].flowerAngle, 3);
+            Assert.InRange(Vector2.Distance(petals[0].Position, flower.Position), 99, 101);
+            Assert.True(Vector2.Distance(start - flower.Position, petals[0].Position - flower.Position) > 50);
+
+            foreach (EnemyFlowerPetals petal in petals)
+                Assert.True(petal.DecreaseHealthProjectile(1));
+            Assert.Equal(1, flower.Health);
+            Play(screen, 1);
+            Assert.Equal(0, flower.Health);
+            Assert.DoesNotContain(flower, screen.Enemies);
+        }
+
+        [Fact]
+        public void AlienFallsApartBrickByBrickAndDiesWithTheLastBrick()
+        {
+            GameplayScreen screen = Show(4); // Level5, with lego aliens
+            EnemyLegoAlien alien = new EnemyLegoAlien(new Vector2(900, 300), Vector2.Zero, screen, TimeSpan.Zero,
+                                                      Color.White, Color.Red, 2, 0);
+            alien.AddToScreen();
+            Func<EnemyLegoBrick[]> bricks = () => screen.Enemies.OfType<EnemyLegoBrick>().Where(b => b.alien == alien).ToArray();
+            Assert.Equal(20, bricks().Length);
+
+            // a shot on any brick flashes the whole alien and knocks one brick off
+            Assert.False(bricks()[0].DecreaseHealthProjectile(1));
+            Assert.True(alien.hitTimer > TimeSpan.Zero);
+            Assert.Equal(19, bricks().Length);
+            // a crash takes the brick crashed into
+            Assert.True(bricks()[0].DecreaseHealthPlayer(1));
+            Assert.Equal(18, bricks().Length);
+
+            Assert.Equal(30, bricks()[0].GetScore(1));
+            int shots = 1;
+            while (!bricks()[0].DecreaseHealthProjectile(1))
+                shots++;
+            Assert.Equal(18, shots);
+            Assert.DoesNotContain(alien, screen.Enemies);
+        }
+
+        [Fact]
+        public void TetrisBossClearsItsLastWaveBeforeItDies()
+        {
+            GameplayScreen screen = Show(10); // Level11, whose boss this is
+            EnemyTetrisBoss boss = new EnemyTetrisBoss(screen, TimeSpan.Zero);
+            boss.AddToScreen();
+
+            // Five phases fast-forwarded, one piece sent each update; the pieces are taken off as they come.
+            GameTime longUpdate = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(14));
+            while (screen.Enemies.Count(e => e is EnemyLegoAlien) < 100)
+            {
+                screen.Enemies.RemoveAll(e => e is EnemyLegoAlien || e is EnemyLegoBrick);
+                boss.Update(longUpdate);
+            }
+
+            // The last wave crosses the screen and is gone before the boss dies.
+            Play(screen, 6 * 60);
+            Assert.DoesNotContain(screen.Enemies, e => e is EnemyLegoAlien || e is EnemyLegoBrick b && b.alien != null);
+            Assert.Equal(1, boss.Health);
+            Play(screen, 90);
+            Assert.Equal(0, boss.Health);
+        }
+    }
+}
