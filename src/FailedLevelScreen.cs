@@ -57,7 +57,7 @@ namespace MagneticWars
 				ScreenManager.FadeBackBufferToBlack(100);
 				SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 				SpriteFont font = ScreenManager.SmallFont;
-				spriteBatch.Begin();
+				spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 				string text = "Controls: Triggers - Move/Shoot,   /   - Magnetism";
 				Vector2 pos = font.MeasureString(text) / 2;
 				spriteBatch.DrawString(font, text, new Vector2(640, 620), Color.White, 0, pos, 1, SpriteEffects.None, 0);

@@ -140,7 +140,7 @@ namespace MagneticWars
                 Vector2 textOrigin = (screenSize - textSize) / 2;
                 Vector2 textPosition = textOrigin;
 
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 spriteBatch.DrawString(font, "Loading...", textPosition, Color.White, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
                 spriteBatch.End();
             }

@@ -54,7 +54,7 @@ namespace MagneticWars {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             SpriteFont largeFont = ScreenManager.LargeFont;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Draw the credits for the game design and programming.
             DrawGameDesign(spriteBatch, largeFont);

@@ -444,7 +444,7 @@ namespace MagneticWars
         public override void Draw(GameTime gameTime)
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // draw in right order
             GameFrame.Draw(gameTime, spriteBatch);

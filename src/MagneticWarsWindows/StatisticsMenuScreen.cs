@@ -35,7 +35,7 @@ namespace MagneticWars
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             SpriteFont font = ScreenManager.SmallFont;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // horizontal divider
             spriteBatch.Draw(pixel, new Microsoft.Xna.Framework.Rectangle(200, 280, 880, 1),

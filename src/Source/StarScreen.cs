@@ -111,7 +111,7 @@ namespace MagneticWars
             SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
 
             // Start drawing sprites.
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Draw the stars.
             foreach (GameObject star in stars)

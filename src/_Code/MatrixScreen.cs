@@ -40,7 +40,7 @@ namespace MagneticWars {
 		public override void Draw( GameTime gameTime ) {
 			SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 
-			spriteBatch.Begin();
+			spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
 			foreach ( MatrixColumn column in columns ) {
 				column.Draw( spriteBatch );

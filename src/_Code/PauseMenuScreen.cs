@@ -127,7 +127,7 @@ namespace MagneticWars {
 			SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 			SpriteFont spriteFont = ScreenManager.SmallFont;
 
-			spriteBatch.Begin();
+			spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
 			string shootingText = "Controls: Triggers - Move/Shoot,   /   - Magnetism";
 			Vector2 shootingOrigin = spriteFont.MeasureString( shootingText ) / 2.0f;

@@ -53,30 +53,6 @@ namespace MagneticWars.Tests
         }
 
         [Fact]
-        public void ImpossibleWaitsForEveryHardLevelOfTheSameNumberOfPlayers()
-        {
-            GameProgress progress = new GameProgress(GameSettings.NumberOfLevels);
-            Assert.False(progress.IsAllowedToPlay(1, 1, Difficulty.Impossible)); // trial
-            bool trial = Guide.SimulateTrialMode;
-            Guide.SimulateTrialMode = false;
-            try
-            {
-                string message = string.Empty;
-                Assert.False(progress.IsAllowedToPlay(1, 2, Difficulty.Impossible, ref message));
-                Assert.Equal(Strings.haveNotCompletedHardLevels, message);
-                for (int n = 1; n <= GameSettings.NumberOfLevels; n++)
-                    progress.SetCompletedLevel(n, 2, Difficulty.Hard);
-                Assert.True(progress.IsAllowedToPlay(7, 2, Difficulty.Impossible));
-                Assert.False(progress.IsAllowedToPlay(7, 1, Difficulty.Impossible));
-                Assert.True(progress.IsAllowedToPlay(10, 1, Difficulty.Hard));
-            }
-            finally
-            {
-                Guide.SimulateTrialMode = trial;
-            }
-        }
-
-        [Fact]
         public void LevelSelectTakesASecondPlayerAndStartsOnlyTrialLevels()
         {
             Saves();

@@ -37,7 +37,7 @@ namespace MagneticWars
 
             base.Draw(gameTime);
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             var origin = new Vector2(controls.Width/2, controls.Height/2);
              
             spriteBatch.Draw(controls, new Vector2(640, 340), null, Color.White, 0, origin, 1, SpriteEffects.None, 0f);

@@ -32,7 +32,7 @@ namespace MagneticWars
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             SpriteFont spriteFont = ScreenManager.SmallFont;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             string magnetismString =
                 "         : Some enemies and projectiles are magnetically charged.\n" +

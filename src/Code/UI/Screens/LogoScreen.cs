@@ -74,9 +74,9 @@ namespace MagneticWars
             }
 
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             Vector2 origin = new Vector2(logo.Width / 2, logo.Height / 2);
-            spriteBatch.Draw(logo, new Vector2(640, 210), null, Color.White * alpha,
+            spriteBatch.Draw(logo, new Vector2(640, 210), null, new Color(Color.White, alpha),
                 0, origin, 1, SpriteEffects.None, 0);
             spriteBatch.End();
         }

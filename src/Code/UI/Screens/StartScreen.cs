@@ -89,7 +89,7 @@ namespace MagneticWars
             if (!pressedAOrStart)
             {
                 SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 if (this.elapsedTime < TimeSpan.FromSeconds(1))
                 {
                     spriteBatch.Draw(this.talvidexLogo, new Vector2(330, 140),

@@ -291,7 +291,7 @@ namespace MagneticWars
         {
             Viewport viewport = GraphicsDevice.Viewport;
 
-            SpriteBatch.Begin();
+            SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             SpriteBatch.Draw(blankTexture,
                              new Rectangle(0, 0, viewport.Width, viewport.Height),

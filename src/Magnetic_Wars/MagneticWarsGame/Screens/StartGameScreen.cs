@@ -632,7 +632,7 @@ namespace MagneticWars
 
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Draw level select grid
             levelSelectGrid.Draw(gameTime, spriteBatch);

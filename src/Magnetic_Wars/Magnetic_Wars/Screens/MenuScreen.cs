@@ -175,7 +175,7 @@ namespace MagneticWars
 
             Vector2 position = MenuPosition;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Draw each menu entry in turn.
             for (int i = 0; i < menuEntries.Count; i++)

@@ -64,7 +64,7 @@ namespace MagneticWars
 
             Color color = new Color(Color.Red, 0.5f);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(dummyTexture, leftRect, color);
             spriteBatch.Draw(dummyTexture, rightRect, color);
             spriteBatch.Draw(dummyTexture, topRect, color);

@@ -51,7 +51,7 @@ namespace MagneticWars
             frameCounter++;
             string fps = string.Format("fps: {0}", frameRate);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.DrawString(spriteFont, fps, new Vector2(1133, 33), Color.Black);
             spriteBatch.DrawString(spriteFont, fps, new Vector2(1132, 32), Color.White);
             spriteBatch.End();

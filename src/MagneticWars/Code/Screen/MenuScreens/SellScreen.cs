@@ -99,7 +99,7 @@ namespace MagneticWars
 
             ScreenManager.FadeBackBufferToBlack(100);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             Vector2 dimension = font.MeasureString(unlockText) / 2;
             spriteBatch.DrawString(font, unlockText, new Vector2(640, 120), Color.White, 0, dimension, 1, SpriteEffects.None, 0);

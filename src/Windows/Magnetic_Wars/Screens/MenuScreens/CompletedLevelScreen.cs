@@ -351,7 +351,7 @@ namespace MagneticWars
             SpriteFont regularFont = ScreenManager.SmallFont;
             SpriteFont menuFont = ScreenManager.LargeFont;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // write the "saving" text
             if (saving)
