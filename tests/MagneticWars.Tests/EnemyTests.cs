@@ -9,8 +9,7 @@ namespace MagneticWars.Tests
     {
         static GameplayScreen Show(int levelNumber)
         {
-            LogicalPlayer[] players = { new LogicalPlayer("P0", PlayerIndex.One) { Color = Player.GetColor(0) } };
-            GameplayScreen screen = TestGame.Show(new GameplayScreen(players, levelNumber, Difficulty.Normal));
+            GameplayScreen screen = TestGame.Play(levelNumber, Difficulty.Normal, 1);
             TestGame.Step();
             return screen;
         }

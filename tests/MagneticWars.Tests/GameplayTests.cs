@@ -22,14 +22,6 @@ namespace MagneticWars.Tests
             return saves;
         }
 
-        static GameplayScreen Play(int levelNumber, Difficulty difficulty, int players)
-        {
-            LogicalPlayer[] logicalPlayers = new LogicalPlayer[players];
-            for (int i = 0; i < players; i++)
-                logicalPlayers[i] = new LogicalPlayer("P" + i, (PlayerIndex)i) { Color = Player.GetColor(i) };
-            return TestGame.Show(new GameplayScreen(logicalPlayers, levelNumber, difficulty));
-        }
-
         // Plays the given time in steps of 50 ms, player One holding the pad.
         static void Hold(GameplayScreen game, GamePadState pad, double seconds)
         {
@@ -82,7 +74,7 @@ namespace MagneticWars.Tests
         [Fact]
         public void PlayerMovesTakesAChargeAndShootsDownTheFirstCircles()
         {
-            GameplayScreen game = Play(1, Difficulty.Easy, 1);
+            GameplayScreen game = TestGame.Play(1, Difficulty.Easy, 1);
             Player player = game.Players[0];
             Vector2 start = player.Position;
             Hold(game, new GamePadState(new GamePadThumbSticks(Vector2.UnitX, Vector2.Zero),
@@ -103,7 +95,7 @@ namespace MagneticWars.Tests
         public void StartPausesRestartKeepsOneStarScreenAndQuitLeavesTheGame()
         {
             Saves();
-            GameplayScreen game = Play(2, Difficulty.Normal, 1);
+            GameplayScreen game = TestGame.Play(2, Difficulty.Normal, 1);
             TestGame.Press(Buttons.Start);
             Assert.IsType<PauseMenuScreen>(TestGame.TopScreen);
             Assert.Equal(GameState.Paused, TestGame.ScreenManager.GameState);
@@ -127,7 +119,7 @@ namespace MagneticWars.Tests
         [Fact]
         public void LosingEveryPlayerShowsFailedLevelScreenWhichRestarts()
         {
-            GameplayScreen game = Play(3, Difficulty.Hard, 2);
+            GameplayScreen game = TestGame.Play(3, Difficulty.Hard, 2);
             foreach (Player player in game.Players.ToArray())
                 player.DecreaseHealth(player.Health);
             TestGame.Step();
@@ -145,7 +137,7 @@ namespace MagneticWars.Tests
         {
             Highscores highscores = Saves().Highscores;
             highscores.AddHighscore(3, 1, Difficulty.Normal, new Highscore("Best", int.MaxValue));
-            GameplayScreen game = Play(3, Difficulty.Normal, 1);
+            GameplayScreen game = TestGame.Play(3, Difficulty.Normal, 1);
             game.LogicalPlayers[0].Score = 1234;
 
             for (int i = 0; i < 400 && !(TestGame.TopScreen is CompletedLevelScreen); i++)
@@ -174,7 +166,7 @@ namespace MagneticWars.Tests
                     for (int n = 1; n <= GameSettings.NumberOfLevels; n++)
                         foreach (Difficulty difficulty in new[] { Difficulty.Easy, Difficulty.Impossible })
                         {
-                            GameplayScreen game = Play(n, difficulty, players);
+                            GameplayScreen game = TestGame.Play(n, difficulty, players);
                             for (int i = 0; i < 60 && game.Enemies.Count == 0; i++)
                                 Hold(game, new GamePadState(), 0.5);
                             TestGame.Step();

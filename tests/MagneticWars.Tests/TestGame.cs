@@ -47,6 +47,15 @@ namespace MagneticWars.Tests
             return screen;
         }
 
+        // A level of the given number and difficulty, played by the given number of players.
+        public static GameplayScreen Play(int levelNumber, Difficulty difficulty, int players)
+        {
+            LogicalPlayer[] logicalPlayers = new LogicalPlayer[players];
+            for (int i = 0; i < players; i++)
+                logicalPlayers[i] = new LogicalPlayer("P" + i, (PlayerIndex)i) { Color = Player.GetColor(i) };
+            return Show(new GameplayScreen(logicalPlayers, levelNumber, difficulty));
+        }
+
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++)
