@@ -11,7 +11,8 @@ namespace Microsoft.Xna.Framework.Storage
         /// The folder that holds every container. Tests point it at a temporary folder.
         /// </summary>
         public static string SaveFolder { get; set; } = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MagneticWars");
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
+                Environment.SpecialFolderOption.Create), "MagneticWars");
 
         internal StorageDevice()
         {
