@@ -48,7 +48,7 @@ namespace MagneticWars
                     position = Vector2.CatmullRom(waypoints[currentWaypoint % waypointCount], waypoints[(currentWaypoint + 1) % waypointCount], waypoints[(currentWaypoint + 2) % waypointCount], waypoints[(currentWaypoint + 3) % waypointCount], amount);
                     amount += 0.000003f * gameObject.Velocity.Length();
                 }
-                while (Vector2.Distance(position, gameObject.Position) < gameTime.ElapsedGameTime.TotalSeconds * gameObject.Velocity.Length());
+                while (amount <= 1.0f && Vector2.Distance(position, gameObject.Position) < gameTime.ElapsedGameTime.TotalSeconds * gameObject.Velocity.Length());
 
                 if (amount > 1.0f)
                 {

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -92,6 +94,22 @@ namespace MagneticWars.Tests
             Assert.Equal(1, boss.Health);
             Play(screen, 90);
             Assert.Equal(0, boss.Health);
+        }
+
+        [Fact]
+        public void WaypointEnemyFollowsItsPathAndStandsStillOnAnEmptyOne()
+        {
+            GameplayScreen screen = Show(1);
+            GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0));
+            EnemyCircle circle = new EnemyCircle(new Vector2(640, 360), new Vector2(150, 0), screen, TimeSpan.Zero, Color.Red);
+
+            WaypointSystem path = new WaypointSystem(circle, new List<Vector2> { new Vector2(900, 360), new Vector2(640, 600) }, true);
+            Assert.InRange(Vector2.Distance(path.GetNextPosition(frame), circle.Position), 2.5, 5); // 150 px/s
+
+            WaypointSystem empty = new WaypointSystem(circle, new List<Vector2>(), true);
+            Task<Vector2> next = Task.Run(() => empty.GetNextPosition(frame));
+            Assert.True(next.Wait(TimeSpan.FromSeconds(5)));
+            Assert.Equal(circle.Position, next.Result);
         }
     }
 }

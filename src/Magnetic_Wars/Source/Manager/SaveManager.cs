@@ -362,7 +362,7 @@ namespace MagneticWars
             if (e.Gamer.PlayerIndex == PlayerIndex)
             {
                 // If this manager does not have any valid storage, then we ignore it.
-                if (sharedSaveDevice.HasValidStorageDevice)
+                if (HasValidStorageDevice)
                 {
                     // If the game state is "Paused" or "Active":
                     if (screenManager.GameState != GameState.Inactive)
