@@ -61,7 +61,7 @@ namespace MagneticWars
             // The position of the text. When we unlock, we need to move it up, so define it here
             if (Guide.IsTrialMode)
                 MenuPosition = new Vector2(640f, 360f);
-            else if (gameplayScreen.LevelNumber == 10)
+            else if (gameplayScreen.LevelNumber == GameSettings.NumberOfLevels)
                 MenuPosition = new Vector2(640f, 410f);
             else
                 MenuPosition = new Vector2(640f, 385f);
@@ -447,13 +447,13 @@ namespace MagneticWars
             // controllers keys for statistics and xbox live
             if (elapsedTime >= menuEntriesDelay)
             {
-                spriteBatch.Draw(controllerButtonX, new Vector2(1280 - 386, 690 - 82), null, Color.White, 0, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
-                spriteBatch.DrawString(regularFont, "Show statistics", new Vector2(1280 - 340, 690 - 75), Color.White);
+                spriteBatch.Draw(controllerButtonX, new Vector2(MainGame.TargetResolutionWidth - 386, 690 - 82), null, Color.White, 0, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(regularFont, "Show statistics", new Vector2(MainGame.TargetResolutionWidth - 340, 690 - 75), Color.White);
 
                 if (GameplayScreen.LogicalPlayers.Length == 1)
                 {
-                    spriteBatch.Draw(controllerButtonY, new Vector2(1280 - 407, 690 - 119), null, Color.White, 0, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
-                    spriteBatch.DrawString(regularFont, "Brag about score", new Vector2(1280 - 361, 690 - 112), Color.White);
+                    spriteBatch.Draw(controllerButtonY, new Vector2(MainGame.TargetResolutionWidth - 407, 690 - 119), null, Color.White, 0, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(regularFont, "Brag about score", new Vector2(MainGame.TargetResolutionWidth - 361, 690 - 112), Color.White);
                 }
             }
             spriteBatch.End();

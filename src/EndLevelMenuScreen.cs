@@ -45,7 +45,7 @@ namespace MagneticWars
             quitGameMenuEntry.Selected += QuitGameMenuEntrySelected;
 
             // Add entries to the menu.
-            if (nextLevelEntry && gamePlayScreen.LevelNumber != 10)
+            if (nextLevelEntry && gamePlayScreen.LevelNumber != GameSettings.NumberOfLevels)
             {
                 MenuEntry nextLevelMenuEntry = new MenuEntry("Next Level");
                 nextLevelMenuEntry.Selected += NextLevelMenuEntrySelected;

@@ -171,7 +171,7 @@ namespace MagneticWars
                 }
                 else
                 {
-                    if ((enemyList[i - 1].Position + new Vector2(0, brickSize + distance)).Y < (720 - 8 - 32 - 32))
+                    if ((enemyList[i - 1].Position + new Vector2(0, brickSize + distance)).Y < (MainGame.TargetResolutionHeight - 8 - 32 - 32))
                         newPosition = enemyList[i - 1].Position + new Vector2(0, brickSize + distance);
                     else
                     {

@@ -84,7 +84,7 @@ namespace MagneticWars
         {
             if (Random.NextDouble() > 0.99)
             {
-                Vector2 towardsCenter = new Vector2(1280f / 2, 720f / 2) - Position;
+                Vector2 towardsCenter = new Vector2(MainGame.TargetResolutionWidth / 2f, MainGame.TargetResolutionHeight / 2f) - Position;
                 towardsCenter = towardsCenter / (towardsCenter.Length() + 100);
                 acceleration = 2000 * (towardsCenter + new Vector2(0.5f - Random.NextFloat(), 0.5f - Random.NextFloat()));
             }

@@ -94,7 +94,7 @@ namespace MagneticWars
         {
             base.Update(gameTime);
 
-            if (!enteredFrame && Position.X>178 && Position.X<1280-178 && Position.Y>122 && Position.Y<720-122)
+            if (!enteredFrame && Position.X>178 && Position.X<MainGame.TargetResolutionWidth-178 && Position.Y>122 && Position.Y<MainGame.TargetResolutionHeight-122)
             {
                 enteredFrame = true;
             }

@@ -198,7 +198,7 @@ int side, int type,bool dying) {
             Vector2 speedv=Vector2.Zero;
 if (dying)
             {
-              pos=new Vector2(Random.Next(2000),Random.Next(720));
+              pos=new Vector2(Random.Next(2000),Random.Next(MainGame.TargetResolutionHeight));
               speedv.X=-500-pos.X*0.25f;pos.X+=1400;
             
             }
@@ -212,7 +212,7 @@ if (dying)
                 speedv.X = speed;
             }
             else if (side == 0) {
-                pos.X = 1280+200;
+                pos.X = MainGame.TargetResolutionWidth + 200;
                 if (textureNumber == 1) {
                     pos.Y = 360;
                 } else {
@@ -230,7 +230,7 @@ if (dying)
                 speedv.Y = speed;
             }
             else {
-                pos.Y = 720 + 200;
+                pos.Y = MainGame.TargetResolutionHeight + 200;
                 if (textureNumber == 1) {
                     pos.X = 640;
                 } else {

@@ -22,8 +22,8 @@ namespace MagneticWars
         public Game1()
         {
             graphics  = new GraphicsDeviceManager(this);
-            graphics.PreferredBackBufferWidth = 1280;
-            graphics.PreferredBackBufferHeight = 720;
+            graphics.PreferredBackBufferWidth = MainGame.TargetResolutionWidth;
+            graphics.PreferredBackBufferHeight = MainGame.TargetResolutionHeight;
             Content.RootDirectory = "Content";
             
             AudioManager audioManager = new AudioManager(this, "Content/Audio/MagneticWarsAudio.xgs", "Content/Audio/Wave Bank.xwb", "Content/Audio/Sound Bank.xsb");

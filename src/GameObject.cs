@@ -104,9 +104,9 @@ namespace MagneticWars
             get
             {
                 return position.X + radius < 0 ||
-                    position.X - radius > 1280 ||
+                    position.X - radius > MainGame.TargetResolutionWidth ||
                     position.Y + radius < 0 ||
-                    position.Y - radius > 720;
+                    position.Y - radius > MainGame.TargetResolutionHeight;
             }
         }
         public virtual bool OutOfGameFrame

@@ -76,23 +76,23 @@ namespace MagneticWars
 
             if (Level.UsingRetroScreen)
             {
-                int xPosition = 1280 / (LogicalPlayers.Length + 1);
+                int xPosition = MainGame.TargetResolutionWidth / (LogicalPlayers.Length + 1);
                 for (int i = 0; i < LogicalPlayers.Length; i++)
                 {
                     Player player = new Player(new Vector2(xPosition, 520),
                                                Vector2.Zero, this, LogicalPlayers[i], true);
                     player.LastNonZeroVelocity = -Vector2.UnitY;
                     Players.Add(player);
-                    xPosition += 1280 / (LogicalPlayers.Length + 1);
+                    xPosition += MainGame.TargetResolutionWidth / (LogicalPlayers.Length + 1);
                 }
                 return;
             }
 
-            int yPosition = 720 / (LogicalPlayers.Length + 1);
+            int yPosition = MainGame.TargetResolutionHeight / (LogicalPlayers.Length + 1);
             for (int i = 0; i < LogicalPlayers.Length; i++)
             {
                 Players.Add(new Player(new Vector2(200, yPosition), Vector2.Zero, this, LogicalPlayers[i], true));
-                yPosition += 720 / (LogicalPlayers.Length + 1);
+                yPosition += MainGame.TargetResolutionHeight / (LogicalPlayers.Length + 1);
             }
         }
 

@@ -59,7 +59,7 @@ namespace MagneticWars
 
                     float labelX;
                     if (i == 0) labelX = 130;
-                    else labelX = 1280 - 132 -
+                    else labelX = MainGame.TargetResolutionWidth - 132 -
                         Math.Max(healthLabelSize.X + font.MeasureString(tempHealth).X,
                         Math.Max(scoreLabelSize.X + font.MeasureString(tempScore).X,
                         multiplierLabelSize.X + font.MeasureString(tempMultiplier).X));

@@ -92,7 +92,7 @@ namespace MagneticWars
                 Enemies.Add(new EnemyCircle(new Vector2(640 + (k - 2) * 100, -100),
                     new Vector2(0, 100), Screen, TimeSpan.FromSeconds(25 + 3 * k),
                     Color.Orchid));
-                Enemies.Add(new EnemyCircle(new Vector2(640 + (k - 2) * 100, 720 + 100),
+                Enemies.Add(new EnemyCircle(new Vector2(640 + (k - 2) * 100, MainGame.TargetResolutionHeight + 100),
                     new Vector2(0, -100), Screen, TimeSpan.FromSeconds(25 + 3 * k),
                      Color.Orchid));
             }
@@ -163,7 +163,7 @@ namespace MagneticWars
                 new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(79), 2));
             PowerUps.Add(new MultiUp(new Vector2(300, -100),
                 new Vector2(0, 100), Screen, TimeSpan.FromSeconds(79), 2));
-            PowerUps.Add(new MultiUp(new Vector2(700, 720 + 100),
+            PowerUps.Add(new MultiUp(new Vector2(700, MainGame.TargetResolutionHeight + 100),
                 new Vector2(0, -100), Screen, TimeSpan.FromSeconds(80), 2));
 
             // yellow brick circles (reversed)
@@ -225,7 +225,7 @@ namespace MagneticWars
                     for (int k3 = 0; k3 < 2; k3++)
                     {
                         Enemies.AddRange(EnemyLegoBrick.RectangleSpawn(new EnemyLegoBrick(
-                            new Vector2(200 + k2 * 300, 720 + 100), new Vector2(0, -200),
+                            new Vector2(200 + k2 * 300, MainGame.TargetResolutionHeight + 100), new Vector2(0, -200),
                             Screen, TimeSpan.FromSeconds(117 + 4 * k2 + 2 * k3 + 4.5 * k),
                             0, new Color(255, 50, 140)), 10, 2));
                     }

@@ -173,7 +173,7 @@ namespace MagneticWars
             // 5.
             Enemies.Add(new EnemyFlower(new Vector2(-100, 360), Vector2.Zero,
                 Screen, TimeSpan.FromSeconds(144),300, 50, 0.02f, 3));
-            Enemies.Add(new EnemyFlower(new Vector2(1280+100, 360), Vector2.Zero,
+            Enemies.Add(new EnemyFlower(new Vector2(MainGame.TargetResolutionWidth + 100, 360), Vector2.Zero,
                 Screen, TimeSpan.FromSeconds(144), 300, 50, -0.02f, 3));
 
             PowerUps.Add(new DoubleProjectileRate(new Vector2(540, 360), Vector2.Zero,

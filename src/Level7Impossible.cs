@@ -67,7 +67,7 @@ namespace MagneticWars
             {
                 for (int w = 0; w < 3; w++)
                 {
-                    Enemies.Add(new EnemyHexagon(new Vector2(1330 + 80*z, 120 + 80*w), new Vector2(-75, 0), Screen,
+                    Enemies.Add(new EnemyHexagon(new Vector2(1330 + MainGame.TileWidth*z, 120 + MainGame.TileHeight*w), new Vector2(-75, 0), Screen,
                                                  TimeSpan.FromSeconds(15), Color.MediumSpringGreen, 6f, 2.0f));
                 }
             }
@@ -75,7 +75,7 @@ namespace MagneticWars
             {
                 for (int w = 0; w < 3; w++)
                 {
-                    Enemies.Add(new EnemyHexagon(new Vector2(1330 + 80*z, 600 - 80*w), new Vector2(-75, 0), Screen,
+                    Enemies.Add(new EnemyHexagon(new Vector2(1330 + MainGame.TileWidth*z, 600 - MainGame.TileHeight*w), new Vector2(-75, 0), Screen,
                                                  TimeSpan.FromSeconds(15), Color.MintCream, 6f, 2.0f));
                 }
             }
@@ -83,7 +83,7 @@ namespace MagneticWars
             {
                 for (int w = 0; w < 3; w++)
                 {
-                    Enemies.Add(new EnemyHexagon(new Vector2(1330 + 80*z, 120 + 80*w), new Vector2(-75, 0), Screen,
+                    Enemies.Add(new EnemyHexagon(new Vector2(1330 + MainGame.TileWidth*z, 120 + MainGame.TileHeight*w), new Vector2(-75, 0), Screen,
                                                  TimeSpan.FromSeconds(19), Color.MintCream, 6f, 2.0f));
                 }
             }
@@ -91,7 +91,7 @@ namespace MagneticWars
             {
                 for (int w = 0; w < 3; w++)
                 {
-                    Enemies.Add(new EnemyHexagon(new Vector2(1330 + 80*z, 600 - 80*w), new Vector2(-75, 0), Screen,
+                    Enemies.Add(new EnemyHexagon(new Vector2(1330 + MainGame.TileWidth*z, 600 - MainGame.TileHeight*w), new Vector2(-75, 0), Screen,
                                                  TimeSpan.FromSeconds(19), Color.MediumSpringGreen, 6f, 2.0f));
                 }
             }

@@ -78,7 +78,7 @@ namespace MagneticWars
 
             for (int i = 0; i < 10; i++)
             {
-                EnemyCircle e = new EnemyCircle(new Vector2(1300f, LogicalPlayerState.PlayAreaHeight / 2.0f + 50), new Vector2(150f, 0), this.Screen, TimeSpan.FromSeconds(40.5 + i), new Color(255, 40, 100));
+                EnemyCircle e = new EnemyCircle(new Vector2(GameConstants.VirtualWidth, LogicalPlayerState.PlayAreaHeight / 2.0f + 50), new Vector2(150f, 0), this.Screen, TimeSpan.FromSeconds(40.5 + i), new Color(255, 40, 100));
                 e.WaypointSystem = new WaypointSystem(e, waypoints, false);
                 Enemies.Add(e);
             }
@@ -90,7 +90,7 @@ namespace MagneticWars
 
             for (int i = 0; i < 10; i++)
             {
-                EnemyCircle e = new EnemyCircle(new Vector2(1300f, LogicalPlayerState.PlayAreaHeight / 2.0f - 50), new Vector2(150, 0), this.Screen, TimeSpan.FromSeconds(40.5 + i), new Color(255, 40, 100));
+                EnemyCircle e = new EnemyCircle(new Vector2(GameConstants.VirtualWidth, LogicalPlayerState.PlayAreaHeight / 2.0f - 50), new Vector2(150, 0), this.Screen, TimeSpan.FromSeconds(40.5 + i), new Color(255, 40, 100));
                 e.WaypointSystem = new WaypointSystem(e, waypoints, false);
                 Enemies.Add(e);
             }

@@ -26,7 +26,7 @@ namespace MagneticWars
             switchSpan = TimeSpan.FromSeconds(0.02 + 0.6 * random.NextDouble());
             this.offsetX = offsetX;
             stringHeight = font.MeasureString("A").Y;
-            int rows = (int)(720 / stringHeight);
+            int rows = (int)(MainGame.TargetResolutionHeight / stringHeight);
 
             color = new Color[rows];
 

@@ -73,8 +73,8 @@ namespace MagneticWars
             rectangles = new List<GridRectangle>();
 
             // This generates the different rectangles according to the parameters
-            numberOfRectanglesX = (1280 - 2 * upperLeftPositionX) / (rectangleWidth + xDist);
-            numberOfRectanglesY = (720 - 2 * upperLeftPositionY) / (rectangleHeight + yDist);
+            numberOfRectanglesX = (MainGame.TargetResolutionWidth - 2 * upperLeftPositionX) / (rectangleWidth + xDist);
+            numberOfRectanglesY = (MainGame.TargetResolutionHeight - 2 * upperLeftPositionY) / (rectangleHeight + yDist);
 
             nextColor = new Color((byte)(255 * random.NextDouble()), (byte)(255 * random.NextDouble()), (byte)(255 * random.NextDouble()));
             color = nextColor;

@@ -57,8 +57,8 @@ namespace MagneticWars
         protected virtual GameObject CreateStar()
         {
             Vector2 position = 
-                new Vector2((float)random.Next(1280), 
-                            (float)random.Next(720));
+                new Vector2(random.Next(MainGame.TargetResolutionWidth), 
+                            random.Next(MainGame.TargetResolutionHeight));
             Vector2 velocity = 
                 new Vector2((float)-random.Next(this.StarMinimumSpeed, this.StarMaximumSpeed), 0);
             return new GameObject(position, velocity, null)
@@ -70,8 +70,8 @@ namespace MagneticWars
         protected virtual void ResetStar(GameObject star)
         {
             star.Position = 
-                new Vector2((float) 1280, 
-                            (float) random.Next(720));
+                new Vector2(MainGame.TargetResolutionWidth, 
+                            random.Next(MainGame.TargetResolutionHeight));
             star.Velocity = 
                 new Vector2((float)-random.Next(StarMinimumSpeed, StarMaximumSpeed), 0);
         }

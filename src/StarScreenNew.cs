@@ -18,7 +18,7 @@ namespace MagneticWars
         Vector2 backgroundAcceleration = new Vector2(0.5f, 0.2f);
         Vector2 backgroundVelocity = Vector2.Zero;
         Vector2 backgroundPosition = new Vector2(0, 0);
-        Rectangle backgroundSourceRec = new Rectangle(0, 0, 1280, 720);
+        Rectangle backgroundSourceRec = new Rectangle(0, 0, MainGame.TargetResolutionWidth, MainGame.TargetResolutionHeight);
         Texture2D background;
         double spread;
         int numberOfNebulosas;
@@ -32,7 +32,7 @@ namespace MagneticWars
             this.color = color;
             this.spread = spread;
             this.numberOfNebulosas = numberOfNebulosas;
-            lines = new GameObject[720 / 
+            lines = new GameObject[MainGame.TargetResolutionHeight / 
                                                     (lineWidth + lineDistance)];
             lineAlphaChange = new int[lines.Length];
             for (int i = 0; i < lines.Length; i++)
@@ -82,8 +82,8 @@ namespace MagneticWars
         protected virtual GameObject CreateNebulosa()
         {
             Vector2 position = 
-                new Vector2((float)random.Next(1280), 
-                            (float)random.Next(720));
+                new Vector2(random.Next(MainGame.TargetResolutionWidth), 
+                            random.Next(MainGame.TargetResolutionHeight));
             Vector2 velocity = 
                 new Vector2((float)-random.Next(StarMinimumSpeed / 2, StarMaximumSpeed / 2), 0);
             return new GameObject(position, velocity, null)
@@ -98,8 +98,8 @@ namespace MagneticWars
         protected override void ResetStar(GameObject star)
         {
             star.Position = 
-                new Vector2((float) 1280 + star.Radius, 
-                            (float) random.Next(720));
+                new Vector2(MainGame.TargetResolutionWidth + star.Radius, 
+                            random.Next(MainGame.TargetResolutionHeight));
             int random2 = 1;
             if (star.Radius > 50)
                 random2 = 2;
@@ -139,10 +139,10 @@ namespace MagneticWars
                 backgroundSourceRec = 
                     new Rectangle((int)backgroundPosition.X, 
                         (int)backgroundPosition.Y, 
-                            1280, 
-                                720);
+                            MainGame.TargetResolutionWidth, 
+                                MainGame.TargetResolutionHeight);
 
-                if (backgroundPosition.X + 1280 > background.Width - 50)
+                if (backgroundPosition.X + MainGame.TargetResolutionWidth > background.Width - 50)
                 {
                     backgroundAcceleration.X = -0.003f * (1 + random.NextFloat());
                 }
@@ -151,7 +151,7 @@ namespace MagneticWars
                     backgroundAcceleration.X = 0.003f * (1 + random.NextFloat());
                 }
 
-                if (backgroundPosition.Y + backgroundVelocity.Y + 720 > background.Height - 50)
+                if (backgroundPosition.Y + backgroundVelocity.Y + MainGame.TargetResolutionHeight > background.Height - 50)
                 {
                     backgroundAcceleration.Y = -0.003f * (1 + random.NextFloat());
                 }
@@ -172,7 +172,7 @@ namespace MagneticWars
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             spriteBatch.Draw(background,
-                new Rectangle(0, 0, 1280, 720),
+                new Rectangle(0, 0, MainGame.TargetResolutionWidth, MainGame.TargetResolutionHeight),
                 backgroundSourceRec,
                 backgroundColor);
 
@@ -181,7 +181,7 @@ namespace MagneticWars
                 foreach (GameObject line in lines)
                 {
                     spriteBatch.Draw(pixelTexture,
-                        new Rectangle(0, (int)line.Position.Y, 1280, lineWidth), line.Color);
+                        new Rectangle(0, (int)line.Position.Y, MainGame.TargetResolutionWidth, lineWidth), line.Color);
                 }                
             }
 

@@ -14,18 +14,18 @@ namespace MagneticWars {
 		}
 
 		protected override GameObject CreateStar() {
-			Vector2 position = new Vector2( random.Next( 1280 ), random.Next( 720 ) );
+			Vector2 position = new Vector2( random.Next( MainGame.TargetResolutionWidth ), random.Next( MainGame.TargetResolutionHeight ) );
 			Vector2 velocity = new Vector2( 0, random.Next( StarMinimumSpeed, StarMaximumSpeed ) );
 			return new GameObject( position, velocity, null ) { Texture = starTexture };
 		}
 
 		protected override void ResetStar( GameObject star ) {
-			star.Position = new Vector2( random.Next( 1280 ), 0 );
+			star.Position = new Vector2( random.Next( MainGame.TargetResolutionWidth ), 0 );
 			star.Velocity = new Vector2( 0, random.Next( StarMinimumSpeed, StarMaximumSpeed ) );
 		}
 
 		protected override bool StarReset( GameObject star ) {
-			return star.Position.Y > 720;
+			return star.Position.Y > MainGame.TargetResolutionHeight;
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace MagneticWars
 
         protected override GameObject CreateStar()
         {
-            Vector2 randomPosition = new Vector2(random.Next(1280), random.Next(720));
+            Vector2 randomPosition = new Vector2(random.Next(MainGame.TargetResolutionWidth), random.Next(MainGame.TargetResolutionHeight));
             Vector2 randomVelocity = new Vector2(0, random.Next(StarMinimumSpeed, StarMaximumSpeed));
 
             return new GameObject(randomPosition, randomVelocity, null) {Texture = starTexture};
@@ -19,7 +19,7 @@ namespace MagneticWars
 
         protected override GameObject CreateNebulosa()
         {
-            Vector2 randomPosition = new Vector2(random.Next(1280), random.Next(720));
+            Vector2 randomPosition = new Vector2(random.Next(MainGame.TargetResolutionWidth), random.Next(MainGame.TargetResolutionHeight));
             Vector2 randomVelocity = new Vector2(0, random.Next(StarMinimumSpeed / 2, StarMaximumSpeed / 2));
 
             return new GameObject(randomPosition, randomVelocity, null)
@@ -28,7 +28,7 @@ namespace MagneticWars
 
         protected override void ResetStar(GameObject star)
         {
-            star.Position = new Vector2(random.Next(1280), -star.Radius);
+            star.Position = new Vector2(random.Next(MainGame.TargetResolutionWidth), -star.Radius);
             var speedModifier = 1;
             if (star.Radius > 1.0f)
             {
@@ -39,7 +39,7 @@ namespace MagneticWars
 
         protected override bool StarReset(GameObject star)
         {
-            return star.Position.Y - star.Radius > 720;
+            return star.Position.Y - star.Radius > MainGame.TargetResolutionHeight;
         }
     }
 }
