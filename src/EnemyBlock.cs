@@ -50,7 +50,7 @@ namespace MagneticWars
 			myPosition = myPosition + elapsed * myVelocity;
 			base.Update(gameTime);
 
-			if (OutOfScreen == false)
+			if (!OutOfScreen)
 			{
 				inAction = true;
 			}

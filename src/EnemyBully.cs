@@ -31,7 +31,7 @@ namespace MagneticWars
 
         public override void Update(GameTime gameTime)
         {
-            this.AddForce(new Vector2[] {10 * this.Screen.GameFrame.GetAcceleration(this)});
+            this.AddForce(10 * this.Screen.GameFrame.GetAcceleration(this));
             this.Angle += 0.01f;
             this.soundClock += gameTime.ElapsedGameTime;
             foreach (Player player in this.Screen.Players)
@@ -42,8 +42,8 @@ namespace MagneticWars
 
                     Vector2 force = 300000 * delta / (delta.LengthSquared() + 100f);
 
-                    player.AddForce(new Vector2[] {force});
-                    this.AddForce(new Vector2[] { -force });
+                    player.AddForce(force);
+                    this.AddForce(-force);
                     if (this.soundClock > this.soundSpan)
                     {
                         soundClock = TimeSpan.Zero;

@@ -282,7 +282,7 @@ namespace MagneticWars
                 for (int i = 0; i < 7; i++)
                 {
                     Vector2 center = Position + new Vector2(Random.NextFloat(-150, 150), Random.NextFloat(-150, 150));
-                    Screen.AddExplosion(new Explosion(center, Screen, 150, Color, (string)null));
+                    Screen.AddExplosion(new Explosion(center, Screen, 150, Color, null));
                 }
 
                 Screen.AudioManager.PlayCue("circle_boss_explosion");

@@ -51,11 +51,11 @@ namespace MagneticWars
 
         public override void Update(GameTime gameTime)
         {
-            if (enteredScreen == false && OutOfScreen == false)
+            if (!enteredScreen && !OutOfScreen)
             {
                 enteredScreen = true;
             }
-            else if (enteredScreen == true && OutOfScreen == true)
+            else if (enteredScreen && OutOfScreen)
             {
                 RemoveFromScreen();
             }

@@ -136,7 +136,7 @@ if (dying)
 {
 for (int i=blocks6.Count-1;i>=0;i--)
 {
-	if (blocks6[i].TetrisRemove()==true)
+	if (blocks6[i].TetrisRemove())
 		{blocks6.RemoveAt(i);}
   }
 

@@ -50,7 +50,7 @@ namespace MagneticWars
 				{
 					var diff = enemy.Position - Position;
 					var vel = originalSpeed * diff / diff.Length();
-					Velocity = Vector2.Lerp(Velocity, vel, (float)0.05);
+					Velocity = Vector2.Lerp(Velocity, vel, 0.05f);
 				}
 			}
 

@@ -26,8 +26,8 @@ namespace MagneticWars
 
         protected override void CreateStarScreen()
         {
-            Screen.ScreenManager.AddScreen((new StarScreenNew(new Color(50, 255, 100),
-                80, 15, new Color(100, 200, 255, 40))), null);
+            Screen.ScreenManager.AddScreen(new StarScreenNew(new Color(50, 255, 100),
+                80, 15, new Color(100, 200, 255, 40)), null);
         }
 
         protected override void CreateRectangleGrid()

@@ -19,7 +19,7 @@ namespace MagneticWars
 
         protected override void CreateStarScreen()
         {
-            Screen.ScreenManager.AddScreen(new StarScreenNew(Color.Violet, 75.0, 12, new Color(Color.White, (byte)30)));
+            Screen.ScreenManager.AddScreen(new StarScreenNew(Color.Violet, 75.0, 12, new Color(Color.White, 30)));
         }
 
         protected override void CreateRectangleGrid()

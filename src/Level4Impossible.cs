@@ -34,11 +34,9 @@ namespace MagneticWars
 
         protected override void CreateLevel()
         {
-            int i;
-
             if (Screen.LogicalPlayers.Length == 1)
             {
-                for (i = 0; i < 3; i++)
+                for (int i = 0; i < 3; i++)
                 {
                     Enemies.Add(new EnemySpiral(new Vector2(1300, 600 - 400), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(4 + 5 * i), Color.Wheat, true, 12, 0.6f));
                     Enemies.Add(new EnemySpiral(new Vector2(1300, 520), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(4 + 5 * i), Color.Wheat, true, 12, 0.6f));
@@ -49,7 +47,7 @@ namespace MagneticWars
                 Enemies.Add(new EnemySpiral(new Vector2(1300, 600 - 400), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(4), Color.Wheat, true, 12, 0.6f));
                 Enemies.Add(new EnemySpiral(new Vector2(1300, 520), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(4), Color.Wheat, true, 12, 0.6f));
 
-                for (i = 0; i < 2; i++)
+                for (int i = 0; i < 2; i++)
                 {
                     Enemies.Add(new EnemySpiral(new Vector2(1300, 600 - 420), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(9 + 5 * i), Color.Wheat, true, 12, 0.6f));
                     Enemies.Add(new EnemySpiral(new Vector2(1300, 540), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(9 + 5 * i), Color.Wheat, true, 12, 0.6f));
@@ -73,7 +71,7 @@ namespace MagneticWars
             Enemies.Add(new EnemyFlower(new Vector2(1300, 420), Vector2.Zero, Screen, TimeSpan.FromSeconds(52), 100, 5, .02f, -3));
 
             int sign = 1;
-            for (i = 0; i < 6; i++)
+            for (int i = 0; i < 6; i++)
             {
                 EnemyBlock en = new EnemyBlock(Vector2.Zero, new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(59 + 4 * i), sign);
                 Enemies.AddRange(EnemyBlock.EnemyBlockSpawnRectangle(en, 2, 7, new Vector2(1300, 65), 100));
@@ -92,7 +90,7 @@ namespace MagneticWars
 
             PowerUps.Add(new HealthPack(new Vector2(1350, -50), new Vector2(-240, 135), Screen, TimeSpan.FromSeconds(85), 5));
 
-            for (i = 0; i < 2; i++)
+            for (int i = 0; i < 2; i++)
             {
                 Enemies.Add(new EnemySpiral(new Vector2(1300, 600 - 350), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(88 + 2 * i), Color.YellowGreen, true, 10, 0.6f));
                 Enemies.Add(new EnemySpiral(new Vector2(1300, 600 - 130), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(88 + 2 * i), Color.SlateGray, false, 10, 0.6f));
@@ -100,7 +98,7 @@ namespace MagneticWars
 
             PowerUps.Add(new HomingMissiles(new Vector2(1300, 600 - 360), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(94)));
 
-            for (i = 0; i < 2; i++)
+            for (int i = 0; i < 2; i++)
             {
                 Enemies.Add(new EnemySpiral(new Vector2(1300, 600 - 460), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(99 + 2 * i), Color.SlateGray, false, 8, 0.6f));
                 Enemies.Add(new EnemySpiral(new Vector2(1300, 600 - 320), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(99 + 2 * i), Color.SlateGray, false, 8, 0.6f));
@@ -108,7 +106,7 @@ namespace MagneticWars
                 Enemies.Add(new EnemySpiral(new Vector2(1300, 600 - 20), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(99 + 2 * i), Color.YellowGreen, true, 8, 0.6f));
             }
 
-            for (i = 0; i < 4; i++)
+            for (int i = 0; i < 4; i++)
             {
                 Enemies.Add(new EnemySnake(new Vector2(1300, 600 - 390 + 100 * i), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(115), 10, 1));
             }
@@ -118,7 +116,7 @@ namespace MagneticWars
             PowerUps.Add(new DoubleDamage(new Vector2(1300, 540), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(127)));
             PowerUps.Add(new IncreasedArmor(new Vector2(1300, 600 - 360), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(127)));
 
-            for (i = 0; i < 5; i++)
+            for (int i = 0; i < 5; i++)
             {
                 Enemies.Add(new EnemySpiral(new Vector2(340 + 150 * i, -20), new Vector2(0, 70), Screen, TimeSpan.FromSeconds(130), Color.YellowGreen, true, 8, 0.6f));
                 Enemies.Add(new EnemySpiral(new Vector2(340 + 150 * i, 740), new Vector2(0, -70), Screen, TimeSpan.FromSeconds(130), Color.SlateGray, false, 8, 0.6f));

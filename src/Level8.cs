@@ -81,7 +81,7 @@ namespace MagneticWars
             const int rowCount = 4;
             for (int i = 0; i < 8; i++)
             {
-                bool clockwise = Random.NextDouble() > 0.5 ? true : false;
+                bool clockwise = Random.NextDouble() > 0.5;
                 Color color = clockwise
                                   ? Color.Cornsilk
                                   : Color.ForestGreen;

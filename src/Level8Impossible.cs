@@ -50,7 +50,7 @@ namespace MagneticWars
                     TimeSpan.FromSeconds(0.8)));
             PowerUps.Add(
                 new DoubleDamage(new Vector2(1330.0f, 360.0f), new Vector2(-200.0f, 0.0f), Screen,
-                    TimeSpan.FromSeconds((double)1.5f)));
+                    TimeSpan.FromSeconds(1.5)));
             PowerUps.Add(
                 new DoubleProjectileRate(new Vector2(1330.0f, 360.0f), new Vector2(-200.0f, 0.0f), Screen,
                     TimeSpan.FromSeconds(2.2)));
@@ -63,7 +63,7 @@ namespace MagneticWars
                 {
                     Enemies.Add(new EnemyCircle(
                         new Vector2(1330.0f, 80.0f + i * 80.0f),
-                        new Vector2(-120.0f, 0.0f), Screen, TimeSpan.FromSeconds((double)(3.5f + j)), Color.DarkMagenta));
+                        new Vector2(-120.0f, 0.0f), Screen, TimeSpan.FromSeconds(3.5f + j), Color.DarkMagenta));
                 }
             }
 
@@ -89,7 +89,7 @@ namespace MagneticWars
                         new Vector2(1330.0f, 80.0f + i * 80.0f),
                         new Vector2(-120.0f, 0.0f),
                         Screen,
-                        TimeSpan.FromSeconds((double)(15.5f + j)), Color.Honeydew, Random.NextDouble() > 0.5));
+                        TimeSpan.FromSeconds(15.5f + j), Color.Honeydew, Random.NextDouble() > 0.5));
                 }
             }
 
@@ -215,7 +215,7 @@ namespace MagneticWars
                     Enemies.Add(new EnemyKamikaze(
                         new Vector2(1330.0f, 80.0f + i * 80.0f),
                         Screen,
-                        TimeSpan.FromSeconds(60.0f + 0.5f * j), ExtensionMethods.NextColor(Random), 0.0f));
+                        TimeSpan.FromSeconds(60.0f + 0.5f * j), Random.NextColor(), 0.0f));
                 }
             }
 

@@ -12,11 +12,11 @@ namespace MagneticWars
         #region Fields
         private const int rows = 4;
         private Color lineColor = 
-            new Color(Color.White, (byte)150);
+            new Color(Color.White, 150);
         private Color completedLevelColor = 
-            new Color(Color.Green, (byte)150);
+            new Color(Color.Green, 150);
         private Color lockedLevelColor = 
-            new Color(Color.DarkRed, (byte)150);
+            new Color(Color.DarkRed, 150);
         private const int upperLeftCornerX = 280;
         private const int upperLeftCornerY = 220;
         private const int boxSize = 50;
@@ -101,7 +101,7 @@ namespace MagneticWars
                 spriteBatch.Draw(pixel, new Rectangle(upperLeftCornerX, upperLeftCornerY + boxSize * i, boxSize * columns, 1), lineColor);
             // Draw vertical lines of the grid
             for (int j = 0; j <= columns; j++)
-                spriteBatch.Draw(pixel, new Rectangle(upperLeftCornerX + boxSize * j, upperLeftCornerY, 1, 4 * boxSize), lineColor);
+                spriteBatch.Draw(pixel, new Rectangle(upperLeftCornerX + boxSize * j, upperLeftCornerY, 1, rows * boxSize), lineColor);
             
             // Fill in cells for completed levels.
             for (int i = 0; i < rows; i++)

@@ -215,8 +215,8 @@ namespace MagneticWars
             if (drawLTRT)
             {
                 spriteBatch.DrawString(font, "Try   /  ", new Vector2(130, 624), Color.White);
-                spriteBatch.DrawString(font, "LT", new Vector2(186, 624), new Color((byte)255, (byte)150, (byte)50));
-                spriteBatch.DrawString(font, "RT", new Vector2(228, 624), new Color((byte)50, (byte)200, (byte)255));
+                spriteBatch.DrawString(font, "LT", new Vector2(186, 624), new Color(255, 150, 50));
+                spriteBatch.DrawString(font, "RT", new Vector2(228, 624), new Color(50, 200, 255));
             }
 
             spriteBatch.Draw(controllerButtonX, new Vector2(827, 613), null, Color.White, 0, Vector2.Zero, .5f, SpriteEffects.None, 0);

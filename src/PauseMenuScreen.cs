@@ -65,7 +65,7 @@ namespace MagneticWars {
 
 			confirmQuitMessageBox.Accepted += ConfirmQuitMessageBoxAccepted;
 
-			ScreenManager.AddScreen( confirmQuitMessageBox, (PlayerIndex?)e.PlayerIndex );
+			ScreenManager.AddScreen( confirmQuitMessageBox, e.PlayerIndex );
 		}
 
 		private void ConfirmQuitMessageBoxAccepted( object sender, PlayerIndexEventArgs e ) {
@@ -85,7 +85,7 @@ namespace MagneticWars {
 
 			confirmReloadMessageBox.Accepted += ConfirmRestartMessageBoxAccepted;
 
-			ScreenManager.AddScreen( confirmReloadMessageBox, (PlayerIndex?)e.PlayerIndex );
+			ScreenManager.AddScreen( confirmReloadMessageBox, e.PlayerIndex );
 		}
 
 		private void ConfirmRestartMessageBoxAccepted( object sender, PlayerIndexEventArgs e ) {
@@ -96,7 +96,7 @@ namespace MagneticWars {
 
 		private void ChangeLevelMenuEntrySelected( object sender, PlayerIndexEventArgs e ) {
 			ScreenManager.AddScreen(
-				new ChangeLevelMenuScreen( screen ), (PlayerIndex?)e.PlayerIndex );
+				new ChangeLevelMenuScreen( screen ), e.PlayerIndex );
 			ScreenState = ScreenState.Hidden;
 		}
 
@@ -117,7 +117,7 @@ namespace MagneticWars {
 		}
 
 		private void OptionsMenuEntrySelected( object sender, PlayerIndexEventArgs e ) {
-			ScreenManager.AddScreen( new OptionsMenuScreen( null, false, true ), (PlayerIndex?)e.PlayerIndex );
+			ScreenManager.AddScreen( new OptionsMenuScreen( null, false, true ), e.PlayerIndex );
 			ScreenState = ScreenState.Hidden;
 		}
 

@@ -238,7 +238,7 @@ namespace MagneticWars
 
                     if (UsingMissiles)
                     {
-                        Screen.AddProjectile((PlayerProjectile)new HomingMissile(Position, velocity, this));
+                        Screen.AddProjectile(new HomingMissile(Position, velocity, this));
                         Screen.AudioManager.PlayCue("missile");
                         Screen.VibrationManager.SetVibration(logicalPlayer.PlayerIndex, 0.4f, 0.4f, TimeSpan.FromMilliseconds(250));
                     }

@@ -14,9 +14,9 @@ namespace MagneticWars
 			: base(position, Vector2.Zero, projectile.Screen)
 		{
 			if (projectile.Charge > 0)
-				this.Color = new Color((byte)255, 150, 50);
+				this.Color = new Color(255, 150, 50);
 			else if(projectile.Charge < 0)
-				this.Color = new Color((byte)50, 200, 255);
+				this.Color = new Color(50, 200, 255);
 			else
 				this.Color = projectile.Color;
 			this.projectile = projectile;

@@ -152,7 +152,7 @@ namespace MagneticWars
             activated = true;
             type = 3;
             magSwitch = true;
-            magColor = new Color((byte)(10), (byte)30, (byte)40);
+            magColor = new Color(10, 30, 40);
             radius = 0;
 
             for (int i = 0; i < rectangles.Count; i++)
@@ -330,7 +330,7 @@ namespace MagneticWars
                     rect.color.A = (byte)(Math.Max(20, rect.color.A - 1));
                     if(random.NextDouble() > 0.995)
                     {
-                        rect.color.A = (byte)(150);
+                        rect.color.A = 150;
                     }
                 }
 
@@ -338,7 +338,7 @@ namespace MagneticWars
                 {
                     if (random.NextDouble() > 0.985)
                     {
-                        rectangles[textIndex[i]].color.A = (byte)150;
+                        rectangles[textIndex[i]].color.A = 150;
                     }
                 }
             }
@@ -944,16 +944,16 @@ namespace MagneticWars
         {
             if (levelNumber == 1)
             {
-                color = new Color((byte)30, (byte)20, (byte)10);
-                textColor = new Color((byte)200, (byte)200, (byte)0);
+                color = new Color(30, 20, 10);
+                textColor = new Color(200, 200, 0);
                 bossColor = Color.Black;
                 bossTextColor = Color.DarkRed;
                 big = false;
             }
             else
             {
-                color = new Color((byte)20, (byte)20, (byte)20);
-                textColor = new Color((byte)200, (byte)100, (byte)150);
+                color = new Color(20, 20, 20);
+                textColor = new Color(200, 100, 150);
                 bossColor = Color.Black;
                 bossTextColor = Color.DarkRed;
                 big = false;
@@ -961,14 +961,14 @@ namespace MagneticWars
 
             if ((difficulty == Difficulty.Impossible && levelNumber == 9) || levelNumber == 3)
             {
-                color = new Color((byte)30, (byte)30, (byte)40);
-                textColor = new Color((byte)200, (byte)100, (byte)150);
+                color = new Color(30, 30, 40);
+                textColor = new Color(200, 100, 150);
                 bossColor = Color.Black;
                 bossTextColor = Color.DarkRed;
                 big = true;
             }
             
-            color.A = (byte)(0);
+            color.A = 0;
         }
     }
 }

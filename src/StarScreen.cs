@@ -60,7 +60,7 @@ namespace MagneticWars
                 new Vector2(random.Next(MainGame.TargetResolutionWidth), 
                             random.Next(MainGame.TargetResolutionHeight));
             Vector2 velocity = 
-                new Vector2((float)-random.Next(this.StarMinimumSpeed, this.StarMaximumSpeed), 0);
+                new Vector2(-random.Next(this.StarMinimumSpeed, this.StarMaximumSpeed), 0);
             return new GameObject(position, velocity, null)
             {
                 Texture = this.starTexture
@@ -73,7 +73,7 @@ namespace MagneticWars
                 new Vector2(MainGame.TargetResolutionWidth, 
                             random.Next(MainGame.TargetResolutionHeight));
             star.Velocity = 
-                new Vector2((float)-random.Next(StarMinimumSpeed, StarMaximumSpeed), 0);
+                new Vector2(-random.Next(StarMinimumSpeed, StarMaximumSpeed), 0);
         }
         #endregion
 

@@ -85,7 +85,7 @@ namespace MagneticWars
                 new Vector2(random.Next(MainGame.TargetResolutionWidth), 
                             random.Next(MainGame.TargetResolutionHeight));
             Vector2 velocity = 
-                new Vector2((float)-random.Next(StarMinimumSpeed / 2, StarMaximumSpeed / 2), 0);
+                new Vector2(-random.Next(StarMinimumSpeed / 2, StarMaximumSpeed / 2), 0);
             return new GameObject(position, velocity, null)
             {
                 Texture = this.nebulosaTexture,
@@ -104,7 +104,7 @@ namespace MagneticWars
             if (star.Radius > 50)
                 random2 = 2;
             star.Velocity = 
-                new Vector2((float)-random.Next(StarMinimumSpeed / random2, 
+                new Vector2(-random.Next(StarMinimumSpeed / random2, 
                                     StarMaximumSpeed / random2), 0);
         }
 

@@ -13,7 +13,7 @@ namespace MagneticWars
         {
             this.gameplayScreen = gameplayScreen;
 
-            MenuPosition = new Microsoft.Xna.Framework.Vector2(640, 610);
+            MenuPosition = new Vector2(640, 610);
 
             MenuEntry statisticsMenuEntry = new MenuEntry("Back");
             statisticsMenuEntry.Selected += OnCancel;
@@ -26,7 +26,7 @@ namespace MagneticWars
             pixel = ScreenManager.Game.Content.Load<Texture2D>("Sprites/pixel");
         }
 
-        public override void Draw(Microsoft.Xna.Framework.GameTime gameTime)
+        public override void Draw(GameTime gameTime)
         {
             ScreenManager.FadeBackBufferToBlack(100);
 
@@ -38,18 +38,18 @@ namespace MagneticWars
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // horizontal divider
-            spriteBatch.Draw(pixel, new Microsoft.Xna.Framework.Rectangle(200, 280, 880, 1),
+            spriteBatch.Draw(pixel, new Rectangle(200, 280, 880, 1),
                 new Color(Color.White, 150));
             // vertical divider
-            spriteBatch.Draw(pixel, new Microsoft.Xna.Framework.Rectangle(330, 220, 1, 280),
+            spriteBatch.Draw(pixel, new Rectangle(330, 220, 1, 280),
                 new Color(Color.White, 150));
 
             // necessary for the various texts to be located correctly
-            Microsoft.Xna.Framework.Vector2 statTitlePosition = new Microsoft.Xna.Framework.Vector2(425, 248);
+            Vector2 statTitlePosition = new Vector2(425, 248);
 
             // title for the first column
             string text = "Projectiles" + "\n" + " launched";
-            Microsoft.Xna.Framework.Vector2 origin = font.MeasureString(text) / 2;
+            Vector2 origin = font.MeasureString(text) / 2;
             spriteBatch.DrawString(font, text, statTitlePosition, Color.White,
                                    0.0f, origin, 1.0f, SpriteEffects.None, 0.0f);
             statTitlePosition.X += 150;            
@@ -89,7 +89,7 @@ namespace MagneticWars
                 LogicalPlayer player = logicalPlayers[pIndex];
 
                 // first column: player numbering
-                Microsoft.Xna.Framework.Vector2 position = new Microsoft.Xna.Framework.Vector2(255, 330 + 80 * pIndex);
+                Vector2 position = new Vector2(255, 330 + 80 * pIndex);
                 // depending on when the statistic menu is shown, individual players may not be present
                 // to deal with this player numbering by conventional counting is done instead of player indices
                 text = "Player " + (pIndex + 1);

@@ -13,7 +13,7 @@ namespace MagneticWars
         #region Fields
 
         // Hold the longest amount of vibration for each player
-        private TimeSpan[] durations = new TimeSpan[4];
+        private TimeSpan[] durations = new TimeSpan[InputState.MaxInputs];
 
         #endregion
         #region Methods
