@@ -116,8 +116,7 @@ namespace MagneticWars
 					float jpos = upperLeftEnemyPosition.Y + i * (float)distance;
 					enemy.Position = new Vector2(ipos, jpos);
 					enemy.myPosition = enemy.Position;
-					EnemyBlock tmp = new EnemyBlock(enemy.Position, enemy.Velocity, enemy.Screen, enemy.SpawnTime, enemy.Charge);
-					listOfSpawned.Add(tmp);
+					listOfSpawned.Add(new EnemyBlock(enemy.Position, enemy.Velocity, enemy.Screen, enemy.SpawnTime, enemy.Charge));
 
 				}
 				

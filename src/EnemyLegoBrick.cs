@@ -41,10 +41,7 @@ namespace MagneticWars
         {
             if(alien==null)
             {
-                Vector2 airResistance;
-                
-                airResistance = -airResistanceConst*Velocity*Velocity.Length();
-                AddForce( airResistance);
+                AddForce(-airResistanceConst*Velocity*Velocity.Length());
             }
             int newAlpha=ColorAlpha+alphaChange;
             if(newAlpha>255)

@@ -51,10 +51,9 @@ namespace MagneticWars
         {
             if (links.Count > 0)
             {
-                List<Player> plys = Screen.Players;
                 //Smallest distance to a player
                 Vector2 minDistance = new Vector2(1280, 720);
-                foreach (Player player in plys)
+                foreach (Player player in Screen.Players)
                 {
                     Vector2 dis = player.Position - links[0].Position;
                     if (dis.Length() < minDistance.Length())

@@ -142,10 +142,8 @@ namespace MagneticWars
                     new EnemyFakePlayer(position, -300*new Vector2((float) Math.Cos(numTimes), (float) Math.Sin(numTimes)),
                         Screen, TimeSpan.FromSeconds(110), false);
 
-                List<Vector2> waypointList;
-
                 fakePlayer.WaypointSystem = new WaypointSystem(fakePlayer,
-                    waypointList = new List<Vector2>() {fakePlayer.Velocity + new Vector2(640, 360),
+                    new List<Vector2>() {fakePlayer.Velocity + new Vector2(640, 360),
                         -fakePlayer.Velocity + new Vector2(640, 360)}, true);
 
                 Enemies.Add(fakePlayer);

@@ -145,8 +145,7 @@ namespace MagneticWars
             for (int i = 0; i < 10; i++)
             {
                 EnemyCircle e = new EnemyCircle(new Vector2(1300, 360), new Vector2(150, 0), Screen, TimeSpan.FromSeconds(88 + i), Random.NextColor());
-                WaypointSystem w = i % 2 == 0 ? new WaypointSystem(e, allWaypoints3, true) : new WaypointSystem(e, allWaypoints4, true);
-                e.WaypointSystem = w;
+                e.WaypointSystem = i % 2 == 0 ? new WaypointSystem(e, allWaypoints3, true) : new WaypointSystem(e, allWaypoints4, true);
                 Enemies.Add(e);
             }
             PowerUps.Add(new IncreasedArmor(new Vector2(1300, 200), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(87)));

@@ -50,8 +50,7 @@ namespace MagneticWars {
 			for ( int i = 0; i < 5; i++ ) {
 				EnemyCircle spawner = new EnemyCircle( new Vector2( 1300, 620 ),
 					new Vector2( 140, 0 ), Screen, System.TimeSpan.FromSeconds( 12 + i ), Random.NextColor() );
-				WaypointSystem waypoint = new WaypointSystem( spawner, wayPoints1, true );
-				spawner.WaypointSystem = waypoint;
+				spawner.WaypointSystem = new WaypointSystem( spawner, wayPoints1, true );
 				Enemies.Add( spawner );
 			}
 
@@ -64,8 +63,7 @@ namespace MagneticWars {
 			for ( int i = 0; i < 3; i++ ) {
 				EnemyCircle spawner = new EnemyCircle( new Vector2( 1300, 100 ),
 					new Vector2( 140, 0 ), Screen, System.TimeSpan.FromSeconds( 12 + ( 2 * i ) ), Random.NextColor() );
-				WaypointSystem waypoint = new WaypointSystem( spawner, wayPoints2, true );
-				spawner.WaypointSystem = waypoint;
+				spawner.WaypointSystem = new WaypointSystem( spawner, wayPoints2, true );
 				Enemies.Add( spawner );
 			}
 
@@ -73,16 +71,14 @@ namespace MagneticWars {
 			for ( int i = 0; i < 5; i++ ) {
 				EnemyCircle spawner = new EnemyCircle( new Vector2( 1300, 620 ),
 					new Vector2( 140, 0 ), Screen, System.TimeSpan.FromSeconds( 21 + i ), Random.NextColor() );
-				WaypointSystem waypoint = new WaypointSystem( spawner, wayPoints1, true );
-				spawner.WaypointSystem = waypoint;
+				spawner.WaypointSystem = new WaypointSystem( spawner, wayPoints1, true );
 				Enemies.Add( spawner );
 			}
 
 			for ( int i = 0; i < 3; i++ ) {
 				EnemyCircle spawner = new EnemyCircle( new Vector2( 1300, 100 ),
 					new Vector2( 140, 0 ), Screen, System.TimeSpan.FromSeconds( 21 + ( 2 * i ) ), Random.NextColor() );
-				WaypointSystem waypoint = new WaypointSystem( spawner, wayPoints2, true );
-				spawner.WaypointSystem = waypoint;
+				spawner.WaypointSystem = new WaypointSystem( spawner, wayPoints2, true );
 				Enemies.Add( spawner );
 			}
 

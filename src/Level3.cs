@@ -217,9 +217,8 @@ namespace MagneticWars
             // third super difficult part
             for (int i = 0; i < 10; i++)
             {
-                DoubleProjectileRate temp = new DoubleProjectileRate(new Vector2(1300, 360),
-                    new Vector2(-120, 0), this.Screen, TimeSpan.FromSeconds(210 + 10 * i));
-                this.PowerUps.Add(temp);
+                this.PowerUps.Add(new DoubleProjectileRate(new Vector2(1300, 360),
+                    new Vector2(-120, 0), this.Screen, TimeSpan.FromSeconds(210 + 10 * i)));
             }
             this.MultiplierToggles.Add(TimeSpan.FromSeconds(210));
 

@@ -137,8 +137,7 @@ namespace MagneticWars
                 Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
                 Vector2 screenSize = new Vector2(viewport.Width, viewport.Height);
                 Vector2 textSize = font.MeasureString("Loading...");
-                Vector2 textOrigin = (screenSize - textSize) / 2;
-                Vector2 textPosition = textOrigin;
+                Vector2 textPosition = (screenSize - textSize) / 2;
 
                 spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 spriteBatch.DrawString(font, "Loading...", textPosition, Color.White, 0, Vector2.Zero, scale, SpriteEffects.None, 0);

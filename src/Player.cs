@@ -199,8 +199,7 @@ namespace MagneticWars
 
         private void SetPolarity(GamePadState gamePadState, GameTime gameTime)
         {
-            GamePadTriggers triggers = gamePadState.Triggers;
-            if (triggers.Right != 0 && gamePadState.Triggers.Left == 0)
+            if (gamePadState.Triggers.Right != 0 && gamePadState.Triggers.Left == 0)
                 Charge = -1;
             else if (gamePadState.Triggers.Left != 0 && gamePadState.Triggers.Right == 0)
                 Charge = 1;

@@ -279,11 +279,9 @@ namespace MagneticWars
             {
                 for (int x = 0; x < numberOfRectanglesX; x++)
                 {
-                    byte A;
-                    A = (byte)(150 + 100 * random.NextDouble());
                     Rectangle boundingRectangle = new Rectangle(128 + x * (width + space), 72 + y * (height + space), width, height);
                     rectangles.Add(new GridRectangle(boundingRectangle, 
-                        new Color(color.R, color.G, color.B, A), screen));
+                        new Color(color.R, color.G, color.B, (byte)(150 + 100 * random.NextDouble())), screen));
                 }
             }
             nextRowClock = new List<TimeSpan>();

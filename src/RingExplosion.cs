@@ -65,8 +65,7 @@ namespace MagneticWars
             for (int i = 0; i < numberOfRings; i++)
             {
                 Vector2 position = new Vector2(Position.X + 20 * (0.5f - random.NextFloat()), Position.Y + 20 * (0.5f - random.NextFloat()));
-                Vector2 initalVelocity = Vector2.Zero;
-                GameObject ring = new GameObject(position, initalVelocity, this.Screen);
+                GameObject ring = new GameObject(position, Vector2.Zero, this.Screen);
 
                 ring.Color = GenerateColor();
                 ring.Scale = 0;

@@ -41,9 +41,7 @@ namespace MagneticWars
             if (active)
             {
                 texture = AssetManager.GetTexture("white_square");
-                Color drawcolor;
-                drawcolor = color;
-                spriteBatch.Draw(texture, drawbox, drawcolor);
+                spriteBatch.Draw(texture, drawbox, color);
             }
         }
     }
