@@ -439,9 +439,9 @@ namespace MagneticWars
                     playedUnlockedImpossibleSound = true;
                 }
 
-                string highscoreMessage = "You unlocked all Impossible levels!";
-                Vector2 textOrigin = regularFont.MeasureString(highscoreMessage) / 2;
-                spriteBatch.DrawString(regularFont, highscoreMessage, MenuPosition - new Vector2(0, 60), Color.LightBlue, 0, textOrigin, 1.0f, SpriteEffects.None, 0);
+                string unlockedImpossibleMessage = "You unlocked all Impossible levels!";
+                Vector2 textOrigin = regularFont.MeasureString(unlockedImpossibleMessage) / 2;
+                spriteBatch.DrawString(regularFont, unlockedImpossibleMessage, MenuPosition - new Vector2(0, 60), Color.LightBlue, 0, textOrigin, 1.0f, SpriteEffects.None, 0);
             }
 
             // controllers keys for statistics and xbox live

@@ -109,17 +109,17 @@ namespace MagneticWars
                 {
                     for (int k = 0; k < ballons.Count - 1; k++)
                     {
-                        for (int k2 = 1 + k; k2 < ballons.Count; k2++)
+                        for (int j = 1 + k; j < ballons.Count; j++)
                         {
                             Vector2 direction = ballons[k].Position -
-                                ballons[k2].Position;
+                                ballons[j].Position;
                             if (direction.Length() < ballons[k].Radius +
-                                ballons[k2].Radius)
+                                ballons[j].Radius)
                             {
                                 Vector2 boost = 20000f * direction / 
                                     (direction.LengthSquared() + 100);
                                 ballons[k].AddForce(boost);
-                                ballons[k2].AddForce(-boost);
+                                ballons[j].AddForce(-boost);
                             }
                         }
                     }

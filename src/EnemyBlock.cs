@@ -98,9 +98,9 @@ namespace MagneticWars
 		}
 		public override void Draw(GameTime gameTime, SpriteBatch spriteBatch)
 		{
-			Color alphachange = Color; 
-			alphachange.A = 255;
-			spriteBatch.Draw(Texture, Position, null, alphachange, Angle, TextureOrigin, Scale, SpriteEffects.None, 0);
+			Color opaqueColor = Color; 
+			opaqueColor.A = 255;
+			spriteBatch.Draw(Texture, Position, null, opaqueColor, Angle, TextureOrigin, Scale, SpriteEffects.None, 0);
 
 			spriteBatch.Draw(Texture,  myPosition, null, new Color(255,255,255, (int)ColorAlpha), Angle, TextureOrigin, Scale, SpriteEffects.None, 0);
 		}
@@ -112,9 +112,9 @@ namespace MagneticWars
 			{
 				for (int j = 0; j < numberOfEnemysX; j++)
 				{
-					float ipos = upperLeftEnemyPosition.X + j * (float)distance;
-					float jpos = upperLeftEnemyPosition.Y + i * (float)distance;
-					enemy.Position = new Vector2(ipos, jpos);
+					float xPos = upperLeftEnemyPosition.X + j * (float)distance;
+					float yPos = upperLeftEnemyPosition.Y + i * (float)distance;
+					enemy.Position = new Vector2(xPos, yPos);
 					enemy.myPosition = enemy.Position;
 					listOfSpawned.Add(new EnemyBlock(enemy.Position, enemy.Velocity, enemy.Screen, enemy.SpawnTime, enemy.Charge));
 
@@ -123,12 +123,12 @@ namespace MagneticWars
 			}
 			return listOfSpawned; 
 		}
-		public static List<Enemy> EnemyBlockSpawnRectangleCentered(EnemyBlock enemy, int numberOfEnemysX, int numberOfEnemiesY, Vector2 upperLeftEnemyPosition, int distance)
+		public static List<Enemy> EnemyBlockSpawnRectangleCentered(EnemyBlock enemy, int numberOfEnemysX, int numberOfEnemiesY, Vector2 centerEnemyPosition, int distance)
 		{
-			Vector2 CenterEnemyPosition = upperLeftEnemyPosition - 0.5f * distance * new Vector2(numberOfEnemysX-1, numberOfEnemiesY-1)  ;
+			Vector2 upperLeftEnemyPosition = centerEnemyPosition - 0.5f * distance * new Vector2(numberOfEnemysX-1, numberOfEnemiesY-1)  ;
 
 			
-			return EnemyBlock.EnemyBlockSpawnRectangle(enemy, numberOfEnemysX, numberOfEnemiesY, CenterEnemyPosition, distance);
+			return EnemyBlock.EnemyBlockSpawnRectangle(enemy, numberOfEnemysX, numberOfEnemiesY, upperLeftEnemyPosition, distance);
 		}
 	
 	}

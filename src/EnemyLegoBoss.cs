@@ -389,18 +389,18 @@ namespace MagneticWars
             {
                 // Pick one of three alien sprites at random
                 string spriteName;
-                int spawnMinion = Random.Next(0, 3);
-                if (spawnMinion == 0)
+                int minionKind = Random.Next(0, 3);
+                if (minionKind == 0)
                     spriteName = "Sprites/lego_alien1";
-                else if (spawnMinion == 1)
+                else if (minionKind == 1)
                     spriteName = "Sprites/lego_alien2";
                 else
                     spriteName = "Sprites/lego_alien3";
 
-                EnemyLegoCreation spawnAttack = new EnemyLegoCreation(
+                EnemyLegoCreation minion = new EnemyLegoCreation(
                     Position, Vector2.Zero, Screen, System.TimeSpan.Zero,
                     spriteName, true, 1, false);
-                spawnAttack.AddToScreen();
+                minion.AddToScreen();
                 lastSpawnTime = ElapsedTime;
 
                 // Play a sound to show the player something is happening

@@ -179,8 +179,8 @@ namespace MagneticWars
 
             if (targetPlayer != null && miniStars.Count > 0)
             {
-                Vector2 vector = targetPlayer.Position - Position;
-                miniStarAttackAngle = (float)Math.Atan2(vector.Y, vector.X) - MathHelper.PiOver2;
+                Vector2 toTarget = targetPlayer.Position - Position;
+                miniStarAttackAngle = (float)Math.Atan2(toTarget.Y, toTarget.X) - MathHelper.PiOver2;
 
                 numberOfAttackingMiniStars = Random.Next(1, miniStars.Count / 2 + 2);
                 attackPhase = AttackPhase.HeatUp;

@@ -146,10 +146,10 @@ namespace MagneticWars
             // Draw random lines between the links to make things more scary
             for (int i = 1; i < links.Count; i++)
             {
-                Vector2 rand = links[i - 1].Position - links[i].Position;
-                int length = (int)rand.Length();
+                Vector2 toPreviousLink = links[i - 1].Position - links[i].Position;
+                int length = (int)toPreviousLink.Length();
                 Rectangle rect = new Rectangle((int)links[i].Position.X, (int)links[i].Position.Y, length, 1);
-                float ang = (float)Math.Atan2(rand.Y, rand.X);
+                float ang = (float)Math.Atan2(toPreviousLink.Y, toPreviousLink.X);
                 Color col = Color;
                 col.A = (byte)150;
                 spriteBatch.Draw(texture, rect, null, col, ang, Vector2.Zero, SpriteEffects.None, 0f);

@@ -214,16 +214,16 @@ namespace MagneticWars
 			{
 				Vector2 direction = new Vector2(Random.NextFloat(-1, 1), Random.NextFloat(-1, 1));
 				direction.Normalize();
-				bool clockWise = Random.NextDouble() > 0.5;
+				bool positiveCharge = Random.NextDouble() > 0.5;
 				if (spawnSmallSpirals)
 				{
 					Screen.AddEnemy(new EnemySpiral(Position, 100 * direction, Screen, TimeSpan.Zero,
-						Random.NextColor(), clockWise, 10, 0.6f, false));
+						Random.NextColor(), positiveCharge, 10, 0.6f, false));
 				}
 				else
 				{
 					Screen.AddEnemy(new EnemySpiral(Position, 100 * direction, Screen, TimeSpan.Zero,
-						Random.NextColor(), clockWise, 8, 1, false));
+						Random.NextColor(), positiveCharge, 8, 1, false));
 				}
 				Screen.AudioManager.PlayCue("spiral_boss_spawn");
 			}

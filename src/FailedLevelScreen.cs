@@ -59,13 +59,13 @@ namespace MagneticWars
 				SpriteFont font = ScreenManager.SmallFont;
 				spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 				string text = "Controls: Triggers - Move/Shoot,   /   - Magnetism";
-				Vector2 pos = font.MeasureString(text) / 2;
-				spriteBatch.DrawString(font, text, new Vector2(640, 620), Color.White, 0, pos, 1, SpriteEffects.None, 0);
+				Vector2 textOrigin = font.MeasureString(text) / 2;
+				spriteBatch.DrawString(font, text, new Vector2(640, 620), Color.White, 0, textOrigin, 1, SpriteEffects.None, 0);
 				spriteBatch.DrawString(font, "LT", new Vector2(752, 606), new Color(255, 150, 50));
 				spriteBatch.DrawString(font, "RT", new Vector2(794, 606), new Color(50, 200, 255));
 				text = "Level Tip: " + GameplayScreen.Level.GetLevelTip();
-				pos = font.MeasureString(text) / 2;
-				spriteBatch.DrawString(font, text, new Vector2(640, 100), Color.White, 0, pos, 1, SpriteEffects.None, 0);
+				textOrigin = font.MeasureString(text) / 2;
+				spriteBatch.DrawString(font, text, new Vector2(640, 100), Color.White, 0, textOrigin, 1, SpriteEffects.None, 0);
 				spriteBatch.End();
 				base.Draw(gameTime);
 			}

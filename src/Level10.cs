@@ -49,7 +49,7 @@ namespace MagneticWars
         protected override void CreateLevel()
         {
             LevelDelay = TimeSpan.FromSeconds(4);
-            Color colYell = new Color(255, 50, 100);
+            Color kamikazeColor = new Color(255, 50, 100);
 
             // yellow brick circle
             for (int k = 0; k < 3; k++)
@@ -113,7 +113,7 @@ namespace MagneticWars
 
             // kamikaze circle
             Enemies.AddRange(EnemyKamikaze.CircleSpawn(new EnemyKamikaze(
-                Vector2.Zero, Screen, TimeSpan.FromSeconds(54), colYell, -3), 10, 800));
+                Vector2.Zero, Screen, TimeSpan.FromSeconds(54), kamikazeColor, -3), 10, 800));
 
             // white and orchid brick circles
             Enemies.AddRange(EnemyLegoBrick.CircleSpawn(new Vector2(1800, 360),

@@ -132,14 +132,14 @@ namespace MagneticWars
                     Screen, TimeSpan.FromSeconds(82), false));
 
             // 3.
-            double numTimes = 0;
+            double angle = 0;
             for (int j = 0; j < 6; j++)
             {
-                numTimes += (2*Math.PI)/6;
-                var position = 700*new Vector2((float) Math.Cos(numTimes), (float) Math.Sin(numTimes)) + new Vector2(640, 360);
+                angle += (2*Math.PI)/6;
+                var position = 700*new Vector2((float) Math.Cos(angle), (float) Math.Sin(angle)) + new Vector2(640, 360);
 
                 var fakePlayer =
-                    new EnemyFakePlayer(position, -300*new Vector2((float) Math.Cos(numTimes), (float) Math.Sin(numTimes)),
+                    new EnemyFakePlayer(position, -300*new Vector2((float) Math.Cos(angle), (float) Math.Sin(angle)),
                         Screen, TimeSpan.FromSeconds(110), false);
 
                 fakePlayer.WaypointSystem = new WaypointSystem(fakePlayer,

@@ -39,24 +39,24 @@ namespace MagneticWars
         {
             LevelDelay = TimeSpan.FromSeconds(2);
 
-            int tempSign = 1;
+            int sign = 1;
 
             #region wave 1 *
-            EnemyKamikaze em = new EnemyKamikaze(Vector2.Zero, Screen, TimeSpan.FromSeconds(2), Color.White, 3);
-            Enemies.AddRange(EnemyKamikaze.CircleSpawn(em, 18, 800));
+            EnemyKamikaze prototypeKamikaze1 = new EnemyKamikaze(Vector2.Zero, Screen, TimeSpan.FromSeconds(2), Color.White, 3);
+            Enemies.AddRange(EnemyKamikaze.CircleSpawn(prototypeKamikaze1, 18, 800));
             Enemies.Add(new EnemyLegoSurround(150, 5, 100, -1, Color.White, Screen, TimeSpan.FromSeconds(13)));
 
-            EnemyKamikaze em2 = new EnemyKamikaze(Vector2.Zero, Screen, TimeSpan.FromSeconds(15), Color.White, -3);
-            Enemies.AddRange(EnemyKamikaze.CircleSpawn(em2, 22, 800));
+            EnemyKamikaze prototypeKamikaze2 = new EnemyKamikaze(Vector2.Zero, Screen, TimeSpan.FromSeconds(15), Color.White, -3);
+            Enemies.AddRange(EnemyKamikaze.CircleSpawn(prototypeKamikaze2, 22, 800));
 
             HealthPack hPack = new HealthPack(new Vector2(1300, 360), new Vector2(-300, 0), Screen, TimeSpan.FromSeconds(30), 3);
             PowerUps.Add(hPack);
 
-            MultiUp multiUp = new MultiUp(new Vector2(1375, 360 + 140), new Vector2(-140, 0), Screen, TimeSpan.FromSeconds(41), 5);
-            MultiUp multiDown = new MultiUp(new Vector2(1375, 360 - 140), new Vector2(-140, 0), Screen, TimeSpan.FromSeconds(41), 5);
+            MultiUp multiUp1 = new MultiUp(new Vector2(1375, 360 + 140), new Vector2(-140, 0), Screen, TimeSpan.FromSeconds(41), 5);
+            MultiUp multiUp2 = new MultiUp(new Vector2(1375, 360 - 140), new Vector2(-140, 0), Screen, TimeSpan.FromSeconds(41), 5);
 
-            PowerUps.Add(multiUp);
-            PowerUps.Add(multiDown);
+            PowerUps.Add(multiUp1);
+            PowerUps.Add(multiUp2);
 
             for (int j = 0; j < 5; j++)
             {
@@ -66,9 +66,9 @@ namespace MagneticWars
                     Enemies.Add(ec);
                 }
 
-                EnemyBlock en = new EnemyBlock(Vector2.Zero, new Vector2(-140, 0), Screen, TimeSpan.FromSeconds(37 + 4 * j), tempSign);
+                EnemyBlock en = new EnemyBlock(Vector2.Zero, new Vector2(-140, 0), Screen, TimeSpan.FromSeconds(37 + 4 * j), sign);
                 Enemies.AddRange(EnemyBlock.EnemyBlockSpawnRectangle(en, 2, 7, new Vector2(1300, 65), 100));
-                tempSign = -tempSign;
+                sign = -sign;
             }
 
             for (int j = 0; j < 5; j++)
@@ -81,25 +81,25 @@ namespace MagneticWars
             }
 
             //AddChallengeUpgrades
-            MultiUp PreM1 = new MultiUp(new Vector2(1300, 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(66), 5);
-            MultiUp PreM2 = new MultiUp(new Vector2(1300, 600 - 200), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(70), 5);
-            MultiUp PreM3 = new MultiUp(new Vector2(1300, 600 - 300), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(80), 5);
-            MultiUp PreM4 = new MultiUp(new Vector2(1300, 600 - 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(86), 5);
-            MultiUp PreM5 = new MultiUp(new Vector2(1300, 600 - 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(113), 5);
-            MultiUp PreM6 = new MultiUp(new Vector2(1300, 200), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(120), 5);
-            PowerUps.Add(PreM1);
-            PowerUps.Add(PreM2);
-            PowerUps.Add(PreM3);
-            PowerUps.Add(PreM4);
-            PowerUps.Add(PreM5);
-            PowerUps.Add(PreM6);
+            MultiUp multiUp3 = new MultiUp(new Vector2(1300, 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(66), 5);
+            MultiUp multiUp4 = new MultiUp(new Vector2(1300, 600 - 200), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(70), 5);
+            MultiUp multiUp5 = new MultiUp(new Vector2(1300, 600 - 300), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(80), 5);
+            MultiUp multiUp6 = new MultiUp(new Vector2(1300, 600 - 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(86), 5);
+            MultiUp multiUp7 = new MultiUp(new Vector2(1300, 600 - 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(113), 5);
+            MultiUp multiUp8 = new MultiUp(new Vector2(1300, 200), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(120), 5);
+            PowerUps.Add(multiUp3);
+            PowerUps.Add(multiUp4);
+            PowerUps.Add(multiUp5);
+            PowerUps.Add(multiUp6);
+            PowerUps.Add(multiUp7);
+            PowerUps.Add(multiUp8);
 
-            tempSign = 3;
+            sign = 3;
             for (int i = 0; i < 5; i++)
             {
-                EnemySnake es = new EnemySnake(new Vector2(1300, 600 - 100), Vector2.Zero, Screen, TimeSpan.FromSeconds(70 + 3 * i), 8, tempSign);
+                EnemySnake es = new EnemySnake(new Vector2(1300, 600 - 100), Vector2.Zero, Screen, TimeSpan.FromSeconds(70 + 3 * i), 8, sign);
                 Enemies.Add(es);
-                tempSign *= -1;
+                sign *= -1;
             }
 
 
@@ -111,14 +111,14 @@ namespace MagneticWars
 
             for (int i = 0; i < 30; i++)
             {
-                EnemyKamikaze ec = new EnemyKamikaze(new Vector2(1300, 20 * i), Screen, TimeSpan.FromSeconds(90 + i), Color.White, 0);
-                Enemies.Add(ec);
+                EnemyKamikaze kamikaze = new EnemyKamikaze(new Vector2(1300, 20 * i), Screen, TimeSpan.FromSeconds(90 + i), Color.White, 0);
+                Enemies.Add(kamikaze);
             }
 
-            tempSign = -3;
+            sign = -3;
             for (int i = 0; i < 10; i++)
             {
-                Magnet mag = new Magnet(new Vector2(1300, 600 - 450), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(64 + 6 * i), tempSign, Color.White);
+                Magnet mag = new Magnet(new Vector2(1300, 600 - 450), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(64 + 6 * i), sign, Color.White);
                 Magnets.Add(mag);
 
                 if (i > 4)
@@ -128,10 +128,10 @@ namespace MagneticWars
                 }
             }
 
-            tempSign = -tempSign;
+            sign = -sign;
             for (int i = 0; i < 10; i++)
             {
-                Magnet mag = new Magnet(new Vector2(1300, 570), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(67 + 6 * i), tempSign, Color.White);
+                Magnet mag = new Magnet(new Vector2(1300, 570), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(67 + 6 * i), sign, Color.White);
                 Magnets.Add(mag);
 
                 if (i > 4)
@@ -141,8 +141,8 @@ namespace MagneticWars
                 }
             }
 
-            DoubleProjectileRate doubleRateAt210 = new DoubleProjectileRate(new Vector2(1300, 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(130));
-            PowerUps.Add(doubleRateAt210);
+            DoubleProjectileRate doubleRate1 = new DoubleProjectileRate(new Vector2(1300, 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(130));
+            PowerUps.Add(doubleRate1);
 
             for (int i = 0; i < 10; i++)
             {
@@ -150,8 +150,8 @@ namespace MagneticWars
                 Enemies.Add(es);
             }
 
-            DoubleProjectileRate doubleRateAt300 = new DoubleProjectileRate(new Vector2(1300, 600 - 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(144));
-            PowerUps.Add(doubleRateAt300);
+            DoubleProjectileRate doubleRate2 = new DoubleProjectileRate(new Vector2(1300, 600 - 100), new Vector2(-120, 0), Screen, TimeSpan.FromSeconds(144));
+            PowerUps.Add(doubleRate2);
 
             if(Screen.LogicalPlayers.Length > 1)
                 PowerUps.Add(new IncreasedArmor(new Vector2(640, 360), Vector2.Zero, Screen, TimeSpan.FromSeconds(144)));

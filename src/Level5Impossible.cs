@@ -87,13 +87,13 @@ namespace MagneticWars
 			//Straight line of aliens (5)
 			for (int i = 0; i < 5; ++i)
 			{
-				int HealthValue = 0;
+				int SpawnDelay = 0;
 				if (i == 0 || i == 4)
-				{ HealthValue = 1; }
+				{ SpawnDelay = 1; }
 				Enemies.Add(new EnemyLegoAlien(new Vector2(
 					640 + (i - 2) * 200,
 					-100), new Vector2(0, 30),
-					Screen, TimeSpan.FromSeconds(16 + 6 + HealthValue), new
+					Screen, TimeSpan.FromSeconds(16 + 6 + SpawnDelay), new
 					Color(200, 0, 0), new Color(30, 30, 30), 2, 0));
 			}
 
@@ -148,9 +148,9 @@ namespace MagneticWars
 			{
 				EnemyCircle SpawnedEnemy = new EnemyCircle(
 					new Vector2(640 - 200, -50 - 70 * i), new Vector2(0, 200), Screen, TimeSpan.FromSeconds(16 + 6 + 44), EnemyOuterColor);
-				List<Vector2> T = new List<Vector2>();
-				T.Add(new Vector2(640 - 200, 360 + (i - 2) * 70));
-				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, T, false);
+				List<Vector2> Waypoints = new List<Vector2>();
+				Waypoints.Add(new Vector2(640 - 200, 360 + (i - 2) * 70));
+				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, Waypoints, false);
 				Enemies.Add(SpawnedEnemy);
 			}
 
@@ -158,9 +158,9 @@ namespace MagneticWars
 			{
 				EnemyCircle SpawnedEnemy = new EnemyCircle(
 					new Vector2(640 + 200, -50 - 70 * i), new Vector2(0, 200), Screen, TimeSpan.FromSeconds(16 + 6 + 44), Color.White);
-				List<Vector2> T = new List<Vector2>();
-				T.Add(new Vector2(640 + 200, 360 + (i - 2) * 70));
-				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, T, false);
+				List<Vector2> Waypoints = new List<Vector2>();
+				Waypoints.Add(new Vector2(640 + 200, 360 + (i - 2) * 70));
+				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, Waypoints, false);
 				Enemies.Add(SpawnedEnemy);
 			}
 
@@ -172,9 +172,9 @@ namespace MagneticWars
 			{
 				EnemyHexagon SpawnedEnemy = new EnemyHexagon(
 					new Vector2(240, -50 - 70 * i), new Vector2(0, 200), Screen, TimeSpan.FromSeconds(16 + 6 + 48), Color.White);
-				List<Vector2> T = new List<Vector2>();
-				T.Add(new Vector2(240, 360 + (i - 2) * 70));
-				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, T, false);
+				List<Vector2> Waypoints = new List<Vector2>();
+				Waypoints.Add(new Vector2(240, 360 + (i - 2) * 70));
+				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, Waypoints, false);
 				Enemies.Add(SpawnedEnemy);
 			}
 
@@ -182,9 +182,9 @@ namespace MagneticWars
 			{
 				EnemyHexagon SpawnedEnemy = new EnemyHexagon(
 					new Vector2(1040, -50 - 70 * i), new Vector2(0, 200), Screen, TimeSpan.FromSeconds(16 + 6 + 48), EnemyOuterColor);
-				List<Vector2> T = new List<Vector2>();
-				T.Add(new Vector2(1040, 360 + (i - 2) * 70));
-				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, T, false);
+				List<Vector2> Waypoints = new List<Vector2>();
+				Waypoints.Add(new Vector2(1040, 360 + (i - 2) * 70));
+				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, Waypoints, false);
 				Enemies.Add(SpawnedEnemy);
 			}
 
@@ -201,9 +201,9 @@ namespace MagneticWars
 				EnemyHexagon SpawnedEnemy = new EnemyHexagon(
 					new Vector2(640 + (i - 6) * 70, -50), new Vector2(0, 200), Screen,
 					TimeSpan.FromSeconds(16 + 6 + 53), EnemyOuterColor);
-				List<Vector2> T = new List<Vector2>();
-				T.Add(new Vector2(SpawnedEnemy.Position.X, 360 + 218));
-				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, T, false);
+				List<Vector2> Waypoints = new List<Vector2>();
+				Waypoints.Add(new Vector2(SpawnedEnemy.Position.X, 360 + 218));
+				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, Waypoints, false);
 				Enemies.Add(SpawnedEnemy);
 			}
 
@@ -212,9 +212,9 @@ namespace MagneticWars
 				EnemyHexagon SpawnedEnemy = new EnemyHexagon(
 					new Vector2(640 + (i - 6) * 70, -50), new Vector2(0, 200), Screen,
 					TimeSpan.FromSeconds(16 + 6 + 53), Color.White);
-				List<Vector2> T = new List<Vector2>();
-				T.Add(new Vector2(SpawnedEnemy.Position.X, 360 - 218));
-				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, T, false);
+				List<Vector2> Waypoints = new List<Vector2>();
+				Waypoints.Add(new Vector2(SpawnedEnemy.Position.X, 360 - 218));
+				SpawnedEnemy.WaypointSystem = new WaypointSystem(SpawnedEnemy, Waypoints, false);
 				Enemies.Add(SpawnedEnemy);
 			}
 
@@ -266,34 +266,34 @@ namespace MagneticWars
 
 			//More ridiculous numbers of enemies from both sides
 			int AngryKamikazeTimeOffset = 10;
-			float AngryKamikazeSpeed = -200.0f;
+			float AngryKamikazeXOffset = -200.0f;
 			for (int i = 0; i < 20; ++i)
 			{
 				//Lego bricks in the center
 				Enemies.AddRange(EnemyLegoBrick.RectangleSpawn(
-					new EnemyLegoBrick(new Vector2(640 + AngryKamikazeSpeed, -100),
+					new EnemyLegoBrick(new Vector2(640 + AngryKamikazeXOffset, -100),
 					new Vector2(0, 200), Screen,
 					TimeSpan.FromMinutes(1) + TimeSpan.FromSeconds(52d + 1.5f * i - AngryKamikazeTimeOffset), 0, EnemyOuterColor), 25, 2));
 
 				if (i < 10)
 				{
 					//Circles in the center
-					Enemies.Add(new EnemyCircle(new Vector2(640 + 2 * AngryKamikazeSpeed, -100),
+					Enemies.Add(new EnemyCircle(new Vector2(640 + 2 * AngryKamikazeXOffset, -100),
 							new Vector2(0, 200), Screen, TimeSpan.FromMinutes(1) + TimeSpan.FromSeconds(52.75d + 1.5f * i - AngryKamikazeTimeOffset),
 						Color.White));
 				}
 				else
 				{
 					//More horizontal
-					Enemies.Add(new EnemyCircle(new Vector2(640 + 2 * AngryKamikazeSpeed, -50),
+					Enemies.Add(new EnemyCircle(new Vector2(640 + 2 * AngryKamikazeXOffset, -50),
 							new Vector2(0, 200), Screen, TimeSpan.FromMinutes(1) + TimeSpan.FromSeconds(52.75d + 1.5f * i - AngryKamikazeTimeOffset),
 						Color.White));
-					Enemies.Add(new EnemyCircle(new Vector2(640 + 2 * AngryKamikazeSpeed, -150),
+					Enemies.Add(new EnemyCircle(new Vector2(640 + 2 * AngryKamikazeXOffset, -150),
 							new Vector2(0, 200), Screen, TimeSpan.FromMinutes(1) + TimeSpan.FromSeconds(52.75d + 1.5f * i - AngryKamikazeTimeOffset),
 						Color.White));
 				}
 
-				AngryKamikazeSpeed = -AngryKamikazeSpeed;
+				AngryKamikazeXOffset = -AngryKamikazeXOffset;
 
 				//Powerups
 				if ((i / 8) * 8 == i)

@@ -60,9 +60,9 @@ namespace MagneticWars
             PowerUps.Add(new DoubleDamage(new Vector2(700, -50), new Vector2(0f, 80f), Screen, TimeSpan.FromSeconds(13)));
             PowerUps.Add(new DoubleProjectileRate(new Vector2(700, 770), new Vector2(0, -80), Screen,
                                                   TimeSpan.FromSeconds(13)));
-            float x = (Random.NextDouble() > 0.5) ? -3 : 3;
-            int number = (Screen.LogicalPlayers.Length == 2) ? 30 : 15;
-            Enemies.Add(new EnemySnake(new Vector2(-50, 360), Vector2.Zero, Screen, TimeSpan.FromSeconds(18), number, x));
+            float charge = (Random.NextDouble() > 0.5) ? -3 : 3;
+            int snakeLength = (Screen.LogicalPlayers.Length == 2) ? 30 : 15;
+            Enemies.Add(new EnemySnake(new Vector2(-50, 360), Vector2.Zero, Screen, TimeSpan.FromSeconds(18), snakeLength, charge));
             for (int z = 0; z < 3; z++)
             {
                 for (int w = 0; w < 3; w++)
@@ -96,13 +96,13 @@ namespace MagneticWars
                 }
             }
 
-            x = 1;
+            charge = 1;
             for (int z = 0; z < 6; z++)
             {
                 var block = new EnemyBlock(Vector2.Zero, new Vector2(-120, 0), Screen,
-                                           TimeSpan.FromSeconds(26 + (4*z)), x);
+                                           TimeSpan.FromSeconds(26 + (4*z)), charge);
                 Enemies.AddRange(EnemyBlock.EnemyBlockSpawnRectangle(block, 2, 7, new Vector2(1300, 65), 100));
-                x = -x;
+                charge = -charge;
                 if (z%2 == 0)
                 {
                     Enemies.Add(new EnemyHexagon(new Vector2(1300, 160), new Vector2(-120, 0), Screen,

@@ -95,19 +95,19 @@ namespace MagneticWars
             PowerUps.Add(new DoubleProjectileRate(new Vector2(1330, 310), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(60)));
 
             ////////////// Mixed
-            for (int count2 = 0; count2 < count - 1; count2++)
+            for (int i = 0; i < count - 1; i++)
             {
-                var hex = new EnemyHexagon(new Vector2(400 + 180 * count2, -50), new Vector2(120, 0), Screen, TimeSpan.FromSeconds(62), Random.NextColor());
+                var hex = new EnemyHexagon(new Vector2(400 + 180 * i, -50), new Vector2(120, 0), Screen, TimeSpan.FromSeconds(62), Random.NextColor());
                 hex.WaypointSystem = new WaypointSystem(hex,
-                                                        new List<Vector2> { new Vector2(400 + 180 * count2, 600), new Vector2(400 + 180 * count2, 120), }, true);
+                                                        new List<Vector2> { new Vector2(400 + 180 * i, 600), new Vector2(400 + 180 * i, 120), }, true);
                 Enemies.Add(hex);
             }
 
-            for (int count2 = 0; count2 < count - 1; count2++)
+            for (int i = 0; i < count - 1; i++)
             {
-                var hex = new EnemyHexagon(new Vector2(310 + 180 * count2, 770), new Vector2(120, 0), Screen, TimeSpan.FromSeconds(62), Random.NextColor());
+                var hex = new EnemyHexagon(new Vector2(310 + 180 * i, 770), new Vector2(120, 0), Screen, TimeSpan.FromSeconds(62), Random.NextColor());
                 hex.WaypointSystem = new WaypointSystem(hex,
-                                                        new List<Vector2> { new Vector2(310 + 180 * count2, 120), new Vector2(310 + 180 * count2, 600), }, true);
+                                                        new List<Vector2> { new Vector2(310 + 180 * i, 120), new Vector2(310 + 180 * i, 600), }, true);
                 Enemies.Add(hex);
             }
 
@@ -120,33 +120,33 @@ namespace MagneticWars
                 Enemies.Add(new EnemyKamikaze(new Vector2(1330, 110 + 25 * i), Screen, TimeSpan.FromSeconds(75 + .7 * i), Color.GreenYellow, 0));
             }
 
-            for (int count2 = 0; count2 < 5; count2++)
+            for (int i = 0; i < 5; i++)
             {
-                PowerUps.Add(new HealthPack(new Vector2(1330, 160 + 100 * count2), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(95 + .3 * count2), 1));
+                PowerUps.Add(new HealthPack(new Vector2(1330, 160 + 100 * i), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(95 + .3 * i), 1));
             }
 
             PowerUps.Add(new HomingMissiles(new Vector2(1330, 260), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(98)));
             PowerUps.Add(new DoubleProjectileRate(new Vector2(1330, 310), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(99)));
             PowerUps.Add(new IncreasedArmor(new Vector2(1330, 460), new Vector2(-100, 0), Screen, TimeSpan.FromSeconds(100)));
 
-            for (int count2 = 0; count2 < 7; count2++)
+            for (int i = 0; i < 7; i++)
             {
-                Enemies.Add(new EnemyHexagon(new Vector2(1330, 120 + 80 * count2), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(103), Color.LawnGreen));
+                Enemies.Add(new EnemyHexagon(new Vector2(1330, 120 + 80 * i), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(103), Color.LawnGreen));
             }
 
-            for (int count2 = 0; count2 < 7; count2++)
+            for (int i = 0; i < 7; i++)
             {
-                Enemies.Add(new EnemyHexagon(new Vector2(1330, 120 + 80 * count2), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(104), Color.LawnGreen));
+                Enemies.Add(new EnemyHexagon(new Vector2(1330, 120 + 80 * i), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(104), Color.LawnGreen));
             }
 
-            for (int count2 = 0; count2 < 6; count2++)
+            for (int i = 0; i < 6; i++)
             {
-                Enemies.Add(new EnemyCircle(new Vector2(1330, 160 + 80 * count2), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(106), Color.LemonChiffon));
+                Enemies.Add(new EnemyCircle(new Vector2(1330, 160 + 80 * i), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(106), Color.LemonChiffon));
             }
 
-            for (int count2 = 0; count2 < 6; count2++)
+            for (int i = 0; i < 6; i++)
             {
-                Enemies.Add(new EnemyCircle(new Vector2(1330, 160 + 80 * count2), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(107), Color.LemonChiffon));
+                Enemies.Add(new EnemyCircle(new Vector2(1330, 160 + 80 * i), new Vector2(-80, 0), Screen, TimeSpan.FromSeconds(107), Color.LemonChiffon));
             }
 
 

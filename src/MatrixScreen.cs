@@ -19,11 +19,11 @@ namespace MagneticWars {
 			float x = 0;
 			random = new Random( 2 );
 
-			bool @bool = false;
+			bool randomChars = false;
 			for ( int i = 0; i < columns.Length; i++ ) {
 				columns[ i ] =
-					new MatrixColumn( "SUPER PLAYER! ", ScreenManager.SmallFont, x, random, @bool );
-				@bool = !@bool;
+					new MatrixColumn( "SUPER PLAYER! ", ScreenManager.SmallFont, x, random, randomChars );
+				randomChars = !randomChars;
 				x += 20.0f;
 			}
 		}

@@ -100,12 +100,12 @@ namespace MagneticWars
             star.Position = 
                 new Vector2(MainGame.TargetResolutionWidth + star.Radius, 
                             random.Next(MainGame.TargetResolutionHeight));
-            int random2 = 1;
+            int speedModifier = 1;
             if (star.Radius > 50)
-                random2 = 2;
+                speedModifier = 2;
             star.Velocity = 
-                new Vector2(-random.Next(StarMinimumSpeed / random2, 
-                                    StarMaximumSpeed / random2), 0);
+                new Vector2(-random.Next(StarMinimumSpeed / speedModifier, 
+                                    StarMaximumSpeed / speedModifier), 0);
         }
 
         protected override bool StarReset(GameObject star)

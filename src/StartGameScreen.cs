@@ -508,7 +508,7 @@ namespace MagneticWars
         /// </summary>
         void AddNewPlayer(PlayerIndex playerIndex)
         {
-            bool newPlayerIndex = true;
+            bool isNewPlayer = true;
             int numberOfGuests = 1;
             
             // Check for logged in users and guests
@@ -516,7 +516,7 @@ namespace MagneticWars
             {
                 if (LogicalPlayers[i].PlayerIndex == playerIndex)
                 {
-                    newPlayerIndex = false;
+                    isNewPlayer = false;
                 }
                 if (LogicalPlayers[i].IsGuest)
                 {
@@ -524,7 +524,7 @@ namespace MagneticWars
                 }
             }
 
-            if (newPlayerIndex)
+            if (isNewPlayer)
             {
                 LogicalPlayer logicalPlayer = new LogicalPlayer("Guest " + numberOfGuests, playerIndex);
                 logicalPlayer.Color = Player.GetColor(LogicalPlayers.Count);

@@ -15,9 +15,9 @@ namespace MagneticWars
 
             MenuPosition = new Vector2(640, 610);
 
-            MenuEntry statisticsMenuEntry = new MenuEntry("Back");
-            statisticsMenuEntry.Selected += OnCancel;
-            MenuEntries.Add(statisticsMenuEntry);
+            MenuEntry backMenuEntry = new MenuEntry("Back");
+            backMenuEntry.Selected += OnCancel;
+            MenuEntries.Add(backMenuEntry);
         }
 
         public override void LoadContent()
@@ -115,8 +115,8 @@ namespace MagneticWars
                 // fourth column: hit percentage
                 if (player.ProjectilesLaunched != 0)
                 {
-                    float temp = (float) player.EnemiesHit / player.ProjectilesLaunched;
-                    text = temp.ToString("0.##");
+                    float hitRatio = (float) player.EnemiesHit / player.ProjectilesLaunched;
+                    text = hitRatio.ToString("0.##");
                 }
                 else
                 {
