@@ -59,18 +59,18 @@ namespace MagneticWars
 				Screen.RemoveEnemy(this); 
 			}
 
-			int temp = ColorAlpha + alphaChange;
-			if (temp > 100)
+			int newAlpha = ColorAlpha + alphaChange;
+			if (newAlpha > 100)
 			{
 				alphaChange = -alphaChange;
-				temp  = 100;
+				newAlpha  = 100;
 			}
-			else if(temp <30 )
+			else if(newAlpha <30 )
 			{
 				alphaChange = -alphaChange;
-				temp = 30;
+				newAlpha = 30;
 			}
-			ColorAlpha = (byte)temp;
+			ColorAlpha = (byte)newAlpha;
 		}
 
 		bool OutOfBigScreenBox()
