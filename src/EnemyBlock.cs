@@ -75,8 +75,8 @@ namespace MagneticWars
 
 		bool OutOfBigScreenBox()
 		{
-			return Position.X + TextureOrigin.X < 28 ||
-				Position.X - TextureOrigin.X > 1252 ||
+			return Position.X + TextureOrigin.X < -28 ||
+				Position.X - TextureOrigin.X > 1308 ||
 				Position.Y + TextureOrigin.Y < -28 ||
 				Position.Y - TextureOrigin.Y > 748;
 		}

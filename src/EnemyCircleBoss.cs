@@ -285,7 +285,7 @@ namespace MagneticWars
                 if (!projectiles[i].Active)
                 {
                     projectiles.RemoveAt(i);
-                    return;
+                    continue;
                 }
                 else
                 {

@@ -26,7 +26,7 @@ namespace MagneticWars
             fakePlayers = new List<EnemyFakePlayer>();
             for (int i = 0; i < numberOfPlayers; i++)
             { 
-                fakePlayers.Add(new EnemyFakePlayer(new Vector2(640 + (i - (numberOfPlayers-1)/2) * 300, 172), Vector2.Zero, screen, TimeSpan.Zero, true));
+                fakePlayers.Add(new EnemyFakePlayer(new Vector2(640 + (i - (numberOfPlayers-1)/2f) * 300, 172), Vector2.Zero, screen, TimeSpan.Zero, true));
             }
             foreach (EnemyFakePlayer fakePlayer in fakePlayers)
             {

@@ -166,16 +166,12 @@ private void AI() {
                 // take a fraction of 0.5
                 if (positionAngle > 0.9 &&
                     Math.Abs(sidePosition) > 0.7) {
+                    double sideAngle = targetPlayer.Angle
+                        + (Random.Next(0,2) - 0.5) * Math.PI;
                     Acceleration = accelerationConstant 
                         *
-                        new Vector2((float)Math.Cos(targetPlayer.Angle 
-                            + (0.5 * 
-                            Random.Next(0,2) - 0.5) *
-                            Math.PI),
-                    (float)Math.Sin(targetPlayer.Angle + 
-                            (0.5 * 
-                            Random.Next(0,2) - 0.5)
-                            * Math.PI));
+                        new Vector2((float)Math.Cos(sideAngle),
+                    (float)Math.Sin(sideAngle));
                 }
                 else if (Random.NextDouble() > 0.99) {
                     accelerationConstant = 

@@ -27,6 +27,7 @@ namespace MagneticWars
             Charge = charge;
 
             SetMagneticColor(Color.White);
+            ColorAlpha = colorAlpha;
         }
 
         public override void Update(GameTime gameTime)

@@ -113,7 +113,10 @@ namespace MagneticWars
             if (Screen.Enemies.Count > 1)
             {
                 if (Random.Next(4) == 0)
-                    Screen.Enemies[Random.Next(0, Screen.Enemies.Count)].DecreaseHealth(Screen.Enemies[0].Health);
+                {
+                    Enemy enemy = Screen.Enemies[Random.Next(0, Screen.Enemies.Count)];
+                    enemy.DecreaseHealth(enemy.Health);
+                }
             }
             else
             {

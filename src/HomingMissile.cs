@@ -30,7 +30,7 @@ namespace MagneticWars
 			{
 				var diff = possibleEnemies[i].Position - Position;
 				float angle = (float)Math.Atan2(diff.Y, diff.X);
-				double tolerance = Math.Abs(angle - projectileAngle) + diff.Length() / 500;
+				double tolerance = Math.Abs(MathHelper.WrapAngle(angle - projectileAngle)) + diff.Length() / 500;
 				if(tolerance < minimum && !(possibleEnemies[i] is EnemyLegoCreation))
 				{
 					minimum = tolerance;

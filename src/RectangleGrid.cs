@@ -111,7 +111,7 @@ namespace MagneticWars
 
                 if (theme == 1)
                 {
-                    currentColumn = numberOfRectanglesX - 1;
+                    currentColumn = numberOfRectanglesX;
                     designClock = 50;
                 }
                 if (theme == 2)
@@ -320,7 +320,7 @@ namespace MagneticWars
                     }
                     if (currentColumn < 0)
                     {
-                        currentColumn = numberOfRectanglesX - 1;
+                        currentColumn = numberOfRectanglesX;
                         switching = false;
                     }
                 }

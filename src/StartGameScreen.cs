@@ -87,6 +87,13 @@ namespace MagneticWars
             levelSelectGrid.LoadContent();
         }
 
+        public override void UnloadContent()
+        {
+            // Stop reacting to sign-ins and sign-outs once this screen is gone
+            SignedInGamer.SignedIn -= SignedInGamer_SignedIn;
+            SignedInGamer.SignedOut -= SignedInGamer_SignedOut;
+        }
+
         /// <summary>
         /// Updates the background screen.
         /// </summary>

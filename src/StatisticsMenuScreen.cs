@@ -116,7 +116,7 @@ namespace MagneticWars
                 if (player.ProjectilesLaunched != 0)
                 {
                     float hitRatio = (float) player.EnemiesHit / player.ProjectilesLaunched;
-                    text = hitRatio.ToString("0.##");
+                    text = hitRatio.ToString("0.##%");
                 }
                 else
                 {

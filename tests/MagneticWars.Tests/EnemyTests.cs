@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -9,6 +10,8 @@ namespace MagneticWars.Tests
 {
     public class EnemyTests
     {
+        const BindingFlags NonPublic = BindingFlags.NonPublic | BindingFlags.Instance;
+
         static GameplayScreen Show(int levelNumber)
         {
             GameplayScreen screen = TestGame.Play(levelNumber, Difficulty.Normal, 1);
@@ -32,6 +35,7 @@ namespace MagneticWars.Tests
             flower.AddToScreen();
             EnemyFlowerPetals[] petals = screen.Enemies.OfType<EnemyFlowerPetals>().ToArray();
             Assert.Equal(5, petals.Length);
+            Assert.DoesNotContain(petals, petal => petal.ColorAlpha == 255); // each starts at its own random alpha
 
             Vector2 start = petals[0].Position;
             Play(screen, 30);
@@ -110,6 +114,96 @@ namespace MagneticWars.Tests
             Task<Vector2> next = Task.Run(() => empty.GetNextPosition(frame));
             Assert.True(next.Wait(TimeSpan.FromSeconds(5)));
             Assert.Equal(circle.Position, next.Result);
+        }
+
+        [Fact]
+        public void DeadLegoBossKillsEachEnemyLeftWithOneHitAndThenLeaves()
+        {
+            GameplayScreen screen = Show(7); // Level8, whose boss this is
+            EnemyLegoBoss boss = new EnemyLegoBoss(new Vector2(900, 360), screen, TimeSpan.Zero);
+            ((List<EnemyLegoBrickPart>)typeof(EnemyLegoCreation).GetProperty("LegoBricks", NonPublic).GetValue(boss)).Clear();
+            EnemyFakePlayer survivor = new EnemyFakePlayer(new Vector2(300, 300), Vector2.Zero, screen, TimeSpan.Zero, true);
+            screen.Enemies.Clear();
+            screen.Enemies.AddRange(new Enemy[] { boss, survivor });
+
+            GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0));
+            for (int i = 0; i < 1000 && survivor.Health == 20; i++)
+                boss.Update(frame);
+            Assert.DoesNotContain(survivor, screen.Enemies);
+            boss.Update(frame);
+            Assert.True(boss.IsDead);
+            Assert.Empty(screen.Enemies);
+        }
+
+        [Fact]
+        public void CircleBossPullsBackItsShotsInTheFrameOneOfThemIsGone()
+        {
+            GameplayScreen screen = Show(1); // Level2, whose boss this is
+            EnemyCircleBoss boss = new EnemyCircleBoss(new Vector2(900, 360), screen, TimeSpan.Zero);
+            List<CircleBossProjectile> shots = (List<CircleBossProjectile>)typeof(EnemyCircleBoss).GetField("projectiles", NonPublic).GetValue(boss);
+            CircleBossProjectile flying = new CircleBossProjectile(new Vector2(300, 360), new Vector2(-500, 0), boss, 0);
+            CircleBossProjectile gone = new CircleBossProjectile(new Vector2(300, 500), new Vector2(-500, 0), boss, 0) { Active = false };
+            shots.AddRange(new[] { flying, gone });
+
+            typeof(EnemyCircleBoss).GetMethod("UpdateProjectiles", NonPublic).Invoke(boss, null);
+            Assert.Equal(new[] { flying }, shots);
+            Assert.True(flying.LeftBoss);
+        }
+
+        [Fact]
+        public void FakePlayerInFrontOfItsTargetDodgesSidewaysToEitherSide()
+        {
+            GameplayScreen screen = Show(4); // Level5, whose boss sends fake players
+            Player target = screen.Players[0];
+            target.Angle = 0;
+            EnemyFakePlayer fake = new EnemyFakePlayer(Vector2.Zero, Vector2.Zero, screen, TimeSpan.Zero, false) { targetPlayer = target };
+            MethodInfo ai = typeof(EnemyFakePlayer).GetMethod("AI", NonPublic);
+
+            HashSet<float> sides = new HashSet<float>();
+            for (int i = 0; i < 40; i++)
+            {
+                fake.Position = target.Position + new Vector2(200, 0);
+                fake.Acceleration = new Vector2(1, 0);
+                ai.Invoke(fake, null);
+                Assert.InRange(fake.Acceleration.X, -1, 1);
+                Assert.Equal(fake.accelerationConstant, Math.Abs(fake.Acceleration.Y), 2);
+                sides.Add(Math.Sign(fake.Acceleration.Y));
+            }
+            Assert.Equal(2, sides.Count);
+        }
+
+        [Fact]
+        public void BlockIsRemovedOnlyOnceItDriftsPastTheMarginAroundTheScreen()
+        {
+            GameplayScreen screen = Show(2); // Level3, which sends blocks
+            EnemyBlock block = new EnemyBlock(new Vector2(640, 360), Vector2.Zero, screen, TimeSpan.Zero, 1);
+            screen.Enemies.Add(block);
+            GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0));
+            block.Update(frame);
+
+            foreach (float x in new[] { -block.Radius - 10, MainGame.TargetResolutionWidth + block.Radius + 10 })
+            {
+                block.Position = block.myPosition = new Vector2(x, 360);
+                block.Update(frame);
+                Assert.Contains(block, screen.Enemies);
+            }
+            block.Position = block.myPosition = new Vector2(-block.Radius - 40, 360);
+            block.Update(frame);
+            Assert.DoesNotContain(block, screen.Enemies);
+        }
+
+        [Fact]
+        public void HomingMissileFiredLeftTakesTheEnemyAheadAcrossTheHalfTurn()
+        {
+            GameplayScreen screen = Show(1);
+            Player player = screen.Players[0];
+            EnemyCircle ahead = new EnemyCircle(player.Position + new Vector2(-300, -3), Vector2.Zero, screen, TimeSpan.Zero, Color.Red);
+            EnemyCircle behind = new EnemyCircle(player.Position + new Vector2(300, 0), Vector2.Zero, screen, TimeSpan.Zero, Color.Red);
+            screen.Enemies.Clear();
+            screen.Enemies.AddRange(new Enemy[] { ahead, behind });
+
+            HomingMissile missile = new HomingMissile(player.Position, new Vector2(-500, 5), player);
+            Assert.Same(ahead, typeof(HomingMissile).GetField("enemy", NonPublic).GetValue(missile));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -69,6 +70,10 @@ namespace MagneticWars.Tests
             TestGame.Step(3);
             GameplayScreen game = Assert.IsType<GameplayScreen>(TestGame.TopScreen);
             Assert.IsType<Level5>(game.Level);
+
+            // The level select that was left no longer listens for sign-ins.
+            Delegate signedIn = (Delegate)typeof(SignedInGamer).GetField("SignedIn", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.DoesNotContain(signedIn?.GetInvocationList() ?? new Delegate[0], handler => handler.Target == select);
         }
 
         [Fact]
